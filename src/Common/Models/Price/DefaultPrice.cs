@@ -1,0 +1,30 @@
+using System.Collections.Generic;
+using Common.Models.Data;
+using Common.Models.Results;
+
+namespace Common.Models.Price
+{
+	/// <summary>
+	/// Price that always passes and pays nothing.
+	/// </summary>
+	public class DefaultPrice : Price
+	{
+		public DefaultPrice() {
+		}
+
+		public DefaultPrice(IDictionary<string, object> data) : base (data)
+		{
+		}
+
+		public override bool Check(IPlayerData player, params object[] options)
+		{
+			return true;
+		}
+
+		public override ITransactionResult Pay(IPlayerData player, params object[] options)
+		{
+			// Returns null, which the + and | merges treat as "no result".
+			return null;
+		}
+	}
+}

@@ -1,0 +1,6 @@
+using System.Collections.Generic;
+
+namespace Warship.Models.Data.Chest
+{
+    public class Chests : Dictionary<string, ChestData> { }
+}
