@@ -1,0 +1,92 @@
+// Stands in for UnityEngine.Input (keys, mouse, touches), filled by EngineHost for one frame.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public static class Input
+    {
+        internal static readonly HashSet<KeyCode> PendingKeys = new HashSet<KeyCode>();
+        internal static readonly HashSet<int> PendingMouseButtons = new HashSet<int>();
+        internal static readonly List<Touch> PendingTouches = new List<Touch>();
+        internal static Vector3 PendingMousePosition;
+
+        private static readonly HashSet<KeyCode> Keys = new HashSet<KeyCode>();
+        private static readonly HashSet<int> MouseButtons = new HashSet<int>();
+        private static readonly List<Touch> Touches = new List<Touch>();
+
+        public static Vector3 mousePosition { get; private set; }
+
+        public static int touchCount => Touches.Count;
+
+        public static bool GetKeyDown(KeyCode key)
+        {
+            return Keys.Contains(key);
+        }
+
+        public static bool GetKey(KeyCode key)
+        {
+            return Keys.Contains(key);
+        }
+
+        public static bool GetMouseButtonDown(int button)
+        {
+            return MouseButtons.Contains(button);
+        }
+
+        public static bool GetMouseButton(int button)
+        {
+            return MouseButtons.Contains(button);
+        }
+
+        public static Touch GetTouch(int index)
+        {
+            return Touches[index];
+        }
+
+        internal static void BeginFrame()
+        {
+            Keys.UnionWith(PendingKeys);
+            MouseButtons.UnionWith(PendingMouseButtons);
+            Touches.AddRange(PendingTouches);
+            mousePosition = PendingMousePosition;
+            PendingKeys.Clear();
+            PendingMouseButtons.Clear();
+            PendingTouches.Clear();
+        }
+
+        internal static void EndFrame()
+        {
+            Keys.Clear();
+            MouseButtons.Clear();
+            Touches.Clear();
+        }
+
+        internal static void Clear()
+        {
+            EndFrame();
+            PendingKeys.Clear();
+            PendingMouseButtons.Clear();
+            PendingTouches.Clear();
+            PendingMousePosition = Vector3.zero;
+            mousePosition = Vector3.zero;
+        }
+    }
+
+    public struct Touch
+    {
+        public int fingerId { get; set; }
+
+        public Vector2 position { get; set; }
+
+        public TouchPhase phase { get; set; }
+    }
+
+    public enum TouchPhase
+    {
+        Began,
+        Moved,
+        Stationary,
+        Ended,
+        Canceled
+    }
+}

@@ -1,0 +1,107 @@
+// Stands in for UnityEngine.PlayerPrefs: values kept in memory and saved as JSON in the folder named by PLAYERPREFS_DIR.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace UnityEngine
+{
+    public static class PlayerPrefs
+    {
+        private static readonly Dictionary<string, object> Values = new Dictionary<string, object>();
+
+        static PlayerPrefs()
+        {
+            Reload();
+        }
+
+        internal static string Folder
+        {
+            get
+            {
+                var dir = Environment.GetEnvironmentVariable("PLAYERPREFS_DIR");
+                return string.IsNullOrEmpty(dir) ? Path.Combine(Path.GetTempPath(), "engine-playerprefs") : dir;
+            }
+        }
+
+        private static string FilePath => Path.Combine(Folder, "playerprefs.json");
+
+        public static void SetInt(string key, int value)
+        {
+            Values[key] = value;
+        }
+
+        public static void SetFloat(string key, float value)
+        {
+            Values[key] = value;
+        }
+
+        public static void SetString(string key, string value)
+        {
+            Values[key] = value;
+        }
+
+        public static int GetInt(string key, int defaultValue = 0)
+        {
+            return Values.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
+        }
+
+        public static float GetFloat(string key, float defaultValue = 0f)
+        {
+            return Values.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
+        }
+
+        public static string GetString(string key, string defaultValue = "")
+        {
+            return Values.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
+        }
+
+        public static bool HasKey(string key)
+        {
+            return Values.ContainsKey(key);
+        }
+
+        public static void DeleteKey(string key)
+        {
+            Values.Remove(key);
+        }
+
+        public static void DeleteAll()
+        {
+            Values.Clear();
+        }
+
+        public static void Save()
+        {
+            Directory.CreateDirectory(Folder);
+            string temp = FilePath + "." + Guid.NewGuid().ToString("N");
+            File.WriteAllText(temp, JsonConvert.SerializeObject(Values, Formatting.Indented));
+            File.Move(temp, FilePath, true);
+        }
+
+        internal static void Reload()
+        {
+            Values.Clear();
+            if (!File.Exists(FilePath))
+            {
+                return;
+            }
+            foreach (var pair in JObject.Parse(File.ReadAllText(FilePath)))
+            {
+                switch (pair.Value.Type)
+                {
+                    case JTokenType.Integer:
+                        Values[pair.Key] = pair.Value.Value<int>();
+                        break;
+                    case JTokenType.Float:
+                        Values[pair.Key] = pair.Value.Value<float>();
+                        break;
+                    default:
+                        Values[pair.Key] = pair.Value.Value<string>();
+                        break;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,22 @@
+// Stands in for UnityEngine.Rect.
+using Newtonsoft.Json;
+
+namespace UnityEngine
+{
+    [JsonObject(MemberSerialization.Fields)]
+    public struct Rect
+    {
+        public float x;
+        public float y;
+        public float width;
+        public float height;
+
+        public Rect(float x, float y, float width, float height)
+        {
+            this.x = x;
+            this.y = y;
+            this.width = width;
+            this.height = height;
+        }
+    }
+}

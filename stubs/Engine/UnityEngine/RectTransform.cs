@@ -1,0 +1,18 @@
+// Stands in for UnityEngine.RectTransform: a Transform with a size and pivot (anchors fixed at the parent's centre).
+namespace UnityEngine
+{
+    public class RectTransform : Transform
+    {
+        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
+
+        public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
+
+        public Vector2 anchoredPosition
+        {
+            get { return localPosition; }
+            set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
+        }
+
+        public Rect rect => new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y);
+    }
+}

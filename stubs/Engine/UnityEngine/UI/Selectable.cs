@@ -1,0 +1,9 @@
+// Stands in for UnityEngine.UI.Selectable: the base of interactive UI elements.
+namespace UnityEngine.UI
+{
+    [RequireComponent(typeof(RectTransform))]
+    public class Selectable : MonoBehaviour
+    {
+        public bool interactable { get; set; } = true;
+    }
+}
