@@ -23,13 +23,11 @@ namespace Common.Models.Counter
 
 		public override ITransactionResult Change (IPlayerData player, int increment) {
 			return player.Transaction (Path, (int? value) => {
-				// With no stored value, null plus increment stays null, and that null is then
-				// returned.
-				var newValue = value + increment;
+				var newValue = (value ?? 0) + increment;
 				if (newValue < 0) {
 					return null;
 				}
-				return value + increment;
+				return newValue;
 			});
 		}
 	}

@@ -7,6 +7,9 @@ namespace Common.Models.Factory
 	/// </summary>
 	public class ConditionFactory : Factory<ICondition>
 	{
-		public ConditionFactory () {}
+		public ConditionFactory ()
+		{
+			Register<Condition.Condition> ("default");
+		}
 	}
 }

@@ -4,6 +4,9 @@ namespace Common.Models.Factory
 {
 	public class PriceFactory : Factory<IPrice>
 	{
-		public PriceFactory () {}
+		public PriceFactory ()
+		{
+			Register<DefaultPrice> ("default");
+		}
 	}
 }

@@ -15,8 +15,7 @@ namespace Common.Models.Price
 		public override bool Check(IPlayerData player, params object[] options)
 		{
 			var counter = player.StaticData.Read<Counter.Counter> (Reference);
-			// Passes only while the counter's value is at most Value.
-			return Value >= counter.GetValue (player);
+			return counter.GetValue (player) >= Value;
 		}
 
 		public override ITransactionResult Pay(IPlayerData player, params object[] options)

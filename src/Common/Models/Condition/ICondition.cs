@@ -1,0 +1,6 @@
+namespace Common.Models.Condition
+{
+	public interface ICondition
+	{
+	}
+}

@@ -1,0 +1,6 @@
+namespace Common.Models.Counter
+{
+	public interface ICounter
+	{
+	}
+}

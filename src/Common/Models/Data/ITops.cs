@@ -1,0 +1,9 @@
+namespace Common.Models.Data
+{
+	/// <summary>
+	/// The player's leaderboards.
+	/// </summary>
+	public interface ITops
+	{
+	}
+}

@@ -1,0 +1,6 @@
+namespace Common.Models.Price
+{
+	public interface IPrice
+	{
+	}
+}

@@ -1,0 +1,6 @@
+namespace Common.Models.Results
+{
+	public interface IResult
+	{
+	}
+}

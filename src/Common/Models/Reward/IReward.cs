@@ -1,0 +1,6 @@
+namespace Common.Models.Reward
+{
+	public interface IReward
+	{
+	}
+}

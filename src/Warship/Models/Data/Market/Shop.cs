@@ -1,0 +1,6 @@
+using System.Collections.Generic;
+
+namespace Warship.Models.Data.Market
+{
+    public class Shop : Dictionary<string, ShopItem> { }
+}
