@@ -1,0 +1,8 @@
+namespace Warship.Models.Data.Ship
+{
+    public class RangeLevelData
+    {
+        public int Maximum { get; set; }
+        public int Effective { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Warship.Runtime.Data.Ship
+{
+    public enum ShipCategory : byte
+    {
+        Light = 0,
+        Medium = 1,
+        Heavy = 2
+    }
+}

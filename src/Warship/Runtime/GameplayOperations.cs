@@ -1,0 +1,7 @@
+namespace Warship.Runtime
+{
+    public enum GameplayOperations : byte
+    {
+        Event = 1
+    }
+}
