@@ -10,7 +10,6 @@ using Common.Models.Results;
 using Newtonsoft.Json.Linq;
 using SailShips;
 using Warship.Models.Data.Levels;
-using Warship.Models.Event;
 using Warship.Models.State;
 
 namespace Common.Client.Data

@@ -1,0 +1,7 @@
+namespace Warship.Models.IO
+{
+    public class GoogleTokenLoginRequest
+    {
+        public string token { get; set; }
+    }
+}
