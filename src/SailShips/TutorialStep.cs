@@ -113,6 +113,11 @@ namespace SailShips
                     App.UI.TutorialWindow.HideArrow();
                 }
 
+                if (_Data._activeButtonClickStepDone)
+                {
+                    App.UIManager.Clicked += OnActiveButtonClicked;
+                }
+
                 if (_Data._anywhereClickStepDone)
                 {
                     _waitClickToDoneRoutine = Bootstrapper.Coroutine.StartCoroutine(WaitClickToDone());
@@ -163,8 +168,17 @@ namespace SailShips
             App.UI.TutorialWindow.SetArrowPosition(newPos + _Data._offsetArrow);
         }
 
+        private void OnActiveButtonClicked(ComplexKey<UIEnums, int> e)
+        {
+            if (e.key == _Data._activeButton && e.val == _Data._activeButtonID)
+            {
+                Done();
+            }
+        }
+
         public void AbortWait()
         {
+            App.UIManager.Clicked -= OnActiveButtonClicked;
             StopRoutine(ref _waitStartRoutine);
             StopRoutine(ref _waitClickToDoneRoutine);
             StopRoutine(ref _waitClickToHideRoutine);
@@ -187,6 +201,7 @@ namespace SailShips
 
         public virtual void Done()
         {
+            App.UIManager.Clicked -= OnActiveButtonClicked;
             StopRoutine(ref _waitClickToDoneRoutine);
             StopRoutine(ref _waitClickToHideRoutine);
             if (_Data.saveProgress)

@@ -1,0 +1,8 @@
+namespace SailShips
+{
+    public enum BattleModes
+    {
+        Casual = 1,
+        Tutorial = 2
+    }
+}

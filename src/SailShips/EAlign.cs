@@ -1,0 +1,8 @@
+namespace SailShips
+{
+    public enum EAlign
+    {
+        Left,
+        Right
+    }
+}

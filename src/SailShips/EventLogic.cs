@@ -1,0 +1,14 @@
+namespace SailShips
+{
+    public enum EventLogic
+    {
+        TutorialSkip,
+        TutorialNext,
+        UpgradeShipPart,
+        BuyShip,
+        BuyShipPremium,
+        SkipUpgradeShipPart,
+        UpgradeTimeEnd,
+        PlayerStatsUpdate
+    }
+}

@@ -1,0 +1,8 @@
+namespace SailShips
+{
+    public interface ITutorialConfig
+    {
+        TutorialStepData GetDataByStep(int step);
+        TutorialSegment GetSegmentByStep(int step);
+    }
+}

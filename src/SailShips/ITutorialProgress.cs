@@ -1,0 +1,9 @@
+namespace SailShips
+{
+    public interface ITutorialProgress
+    {
+        TutorialEnums CurrentStep { get; set; }
+        void SetStepPassed(TutorialEnums step);
+        bool IsStepPasssed(TutorialEnums step);
+    }
+}

@@ -1,0 +1,8 @@
+namespace SailShips
+{
+    public enum MapsBattle
+    {
+        Archipelago = 1,
+        Count
+    }
+}

@@ -1,0 +1,6 @@
+namespace SailShips
+{
+    public class TutorialStep11 : TutorialStep
+    {
+    }
+}

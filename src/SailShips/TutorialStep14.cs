@@ -1,0 +1,6 @@
+namespace SailShips
+{
+    public class TutorialStep14 : TutorialStep
+    {
+    }
+}
