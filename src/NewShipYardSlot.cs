@@ -1,4 +1,3 @@
-using Boot;
 using SailShips;
 using System;
 using System.Collections;
@@ -118,7 +117,7 @@ public class NewShipYardSlot : MonoBehaviour
             // it until something else hides it.
             if (neededLvl > yard.GetCurrentShipyardLevel())
             {
-                var textCap = Localization.Get("shipyard_level_needed");
+                var textCap = Boot.Localization.Get("shipyard_level_needed");
                 lvlCap.gameObject.SetActive(true);
                 lvlCap.text = textCap.Replace("{0}", neededLvl.ToString());
             }            

@@ -1,0 +1,9 @@
+namespace Warship.Rest.Contracts.Responses.Queue
+{
+    public enum QueueOperationState
+    {
+        InQueue,
+        InProgress,
+        Ready
+    }
+}
