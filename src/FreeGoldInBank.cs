@@ -3,7 +3,6 @@ using SailShips;
 using UnityEngine;
 using UnityEngine.UI;
 using Warship.Models.Data.Awards;
-using Warship.Models.Data.Bonus;
 using Common.Models.Price;
 using Common.Models.Reward;
 using Common.Models.Results;

@@ -23,6 +23,11 @@ namespace SailShips
 		/// </summary>
 		static int _count = 0;
 
+		protected void Start()
+		{
+			Init();
+		}
+
 		protected virtual void Init()
 			{
 				App.UIManager.Bind(_buyBtn, UIEnums.UIBuyObject_Buy, () =>
