@@ -2,11 +2,9 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Text;
-using Common.Loggers;
 using SailShips;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using Warship.Models.Data.Configs;
 using Warship.Runtime.Entity.Plain;
 using Debug = UnityEngine.Debug;
 using Random = UnityEngine.Random;
@@ -136,10 +134,10 @@ public static class Utils
     public static float ClampAngle(float angle)
     {
         // Rounded to three decimals first. Above 360 whole turns are removed: 370 gives 10, 720
-        // gives 0; exactly 360 is kept.
+        // gives 0; exactly 360 is kept. Below 0 whole turns are added: -10 gives 350.
         angle = Drop3(angle);
         if (angle < 0)
-            return angle + 360 * (int) (angle / 360 + 1);
+            return angle + 360 * (int) (-angle / 360 + 1);
         if (angle > 360)
             return angle - 360 * (int) (angle / 360);
         return angle;

@@ -1,0 +1,7 @@
+namespace SailShips
+{
+    public class Match
+    {
+        public int OverridedMode { get; set; }
+    }
+}

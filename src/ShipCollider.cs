@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ShipCollider : MonoBehaviour
+{
+    public SailShips.Ship Ship;
+}
