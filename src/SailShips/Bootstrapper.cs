@@ -58,6 +58,8 @@ namespace SailShips
             if (current == TutorialEnums.Undefined)
                 current = TutorialEnums.step_1;
             handler.Start((int) handler.GetSegmentStartingStep(current));
+            if (handler.IsActive && handler.StartBattle)
+                App.GoToBattle(handler.Mode);
         }
 
         private static string ReadBackendServer()

@@ -75,6 +75,8 @@ namespace SailShips
             Dispatcher.OnSpawnPlayer += (id, player, index, position) => App.PlayersHolder.SetTeam(id, player.Team);
             Dispatcher.OnFinish += (id, win) => EndBattle();
             App.PlayersHolder.Clear();
+            if (App.UI != null)
+                App.UI.State = UIRoot.UIState.Battle;
             Battle = new BattleController(App.Backend.BattleToken, world, Dispatcher);
             Battle.Start(PhotonNetwork.player.ID, App.Backend.PlayerData);
             _pingAnalytics.BattleStarted();
@@ -86,7 +88,7 @@ namespace SailShips
             var tutorial = App.TutorialHandler;
             if (tutorial != null && tutorial.IsActive && tutorial.MapBattle != MapsBattle.Count)
                 return tutorial.MapBattle;
-            return (MapsBattle) UnityEngine.Random.Range(0, (int) MapsBattle.Count);
+            return (MapsBattle) UnityEngine.Random.Range((int) MapsBattle.Archipelago, (int) MapsBattle.Count);
         }
 
         private void Send(byte code, IBattleEvent ev)
@@ -113,6 +115,8 @@ namespace SailShips
             var battle = Battle;
             Battle = null;
             battle.Finish();
+            if (App.UI != null)
+                App.UI.State = UIRoot.UIState.Main;
             _pingAnalytics.BattleFinished();
             _accuracy.OnBattleFinished();
             Debug.Log("Net: battle finished");

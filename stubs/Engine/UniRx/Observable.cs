@@ -1,6 +1,7 @@
 // Stands in for UniRx: Observable.Start on the thread pool and ObserveOnMainThread through the engine's main loop (System.Reactive underneath; Subscribe comes from System.ObservableExtensions).
 using System;
-using System.Reactive.Concurrency;
+using System.Reactive.Disposables;
+using System.Threading.Tasks;
 using UnityEngine;
 using Rx = System.Reactive.Linq.Observable;
 
@@ -10,18 +11,34 @@ namespace UniRx
     {
         public static IObservable<T> Start<T>(Func<T> function)
         {
-            EngineHost.BeginBackground();
-            return Rx.Start(() =>
+            return Rx.Create<T>(observer =>
             {
-                try
+                // The background count ends only after the result is handed on, so the host keeps waiting for it.
+                EngineHost.BeginBackground();
+                Task.Run(() =>
                 {
-                    return function();
-                }
-                finally
-                {
-                    EngineHost.EndBackground();
-                }
-            }, TaskPoolScheduler.Default);
+                    try
+                    {
+                        T value;
+                        try
+                        {
+                            value = function();
+                        }
+                        catch (Exception error)
+                        {
+                            observer.OnError(error);
+                            return;
+                        }
+                        observer.OnNext(value);
+                        observer.OnCompleted();
+                    }
+                    finally
+                    {
+                        EngineHost.EndBackground();
+                    }
+                });
+                return Disposable.Empty;
+            });
         }
 
         public static IObservable<T> ObserveOnMainThread<T>(this IObservable<T> source)
