@@ -74,18 +74,6 @@ public static class PhotonNetwork
         return true;
     }
 
-    public static void Disconnect()
-    {
-        bool wasConnected = connected || Connecting;
-        Connecting = false;
-        connected = false;
-        inRoom = false;
-        if (wasConnected)
-        {
-            EngineHost.Post(() => OnDisconnectedFromPhoton?.Invoke());
-        }
-    }
-
     public static bool RaiseEvent(byte eventCode, object eventContent, bool sendReliable, RaiseEventOptions options)
     {
         if (!inRoom)
@@ -136,23 +124,11 @@ public class RaiseEventOptions
 
 public enum ReceiverGroup : byte
 {
-    Others = 0,
-    All = 1,
-    MasterClient = 2
+    All = 1
 }
 
 public enum DisconnectCause
 {
-    DisconnectByServerUserLimit = 1042,
     ExceptionOnConnect = 1023,
-    DisconnectByServerTimeout = 1041,
-    DisconnectByServerLogic = 1043,
-    Exception = 1026,
-    InvalidAuthentication = 32767,
-    MaxCcuReached = 32757,
-    InvalidRegion = 32756,
-    SecurityExceptionOnConnect = 1022,
-    DisconnectByClientTimeout = 1040,
-    InternalReceiveException = 1039,
-    AuthenticationTicketExpired = 32753
+    Exception = 1026
 }

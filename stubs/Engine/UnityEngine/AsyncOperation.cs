@@ -1,4 +1,4 @@
-// Stands in for UnityEngine.AsyncOperation: isDone, progress and the `completed` event (raised on the main loop).
+// Stands in for UnityEngine.AsyncOperation: isDone and the `completed` event (raised on the main loop).
 using System;
 
 namespace UnityEngine
@@ -10,8 +10,6 @@ namespace UnityEngine
         private Action<AsyncOperation> _completed;
 
         public bool isDone => _done;
-
-        public float progress => _done ? 1f : 0f;
 
         public event Action<AsyncOperation> completed
         {

@@ -1,4 +1,4 @@
-// Stands in for UnityEngine's script attributes (serialization and inspector hints, RequireComponent, CreateAssetMenu).
+// Stands in for UnityEngine's script attributes (serialization and inspector hints, RequireComponent).
 using System;
 
 namespace UnityEngine
@@ -29,37 +29,9 @@ namespace UnityEngine
     {
         public readonly float height;
 
-        public SpaceAttribute() : this(8f)
-        {
-        }
-
         public SpaceAttribute(float height)
         {
             this.height = height;
-        }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public class TooltipAttribute : Attribute
-    {
-        public readonly string tooltip;
-
-        public TooltipAttribute(string tooltip)
-        {
-            this.tooltip = tooltip;
-        }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class RangeAttribute : Attribute
-    {
-        public readonly float min;
-        public readonly float max;
-
-        public RangeAttribute(float min, float max)
-        {
-            this.min = min;
-            this.max = max;
         }
     }
 
@@ -72,15 +44,5 @@ namespace UnityEngine
         {
             m_Type0 = requiredComponent;
         }
-    }
-
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class CreateAssetMenuAttribute : Attribute
-    {
-        public string menuName { get; set; }
-
-        public string fileName { get; set; }
-
-        public int order { get; set; }
     }
 }

@@ -1,4 +1,4 @@
-// Stands in for UnityEngine's colliders (Collider, BoxCollider, SphereCollider, MeshCollider) with world bounds from position and scale.
+// Stands in for UnityEngine's colliders (Collider, MeshCollider) with world bounds from position and scale.
 namespace UnityEngine
 {
     public class Collider : Component
@@ -22,30 +22,6 @@ namespace UnityEngine
         internal virtual Bounds LocalBounds()
         {
             return new Bounds(Vector3.zero, Vector3.zero);
-        }
-    }
-
-    public class BoxCollider : Collider
-    {
-        public Vector3 center { get; set; }
-
-        public Vector3 size { get; set; } = Vector3.one;
-
-        internal override Bounds LocalBounds()
-        {
-            return new Bounds(center, size);
-        }
-    }
-
-    public class SphereCollider : Collider
-    {
-        public Vector3 center { get; set; }
-
-        public float radius { get; set; } = 0.5f;
-
-        internal override Bounds LocalBounds()
-        {
-            return new Bounds(center, Vector3.one * (radius * 2f));
         }
     }
 

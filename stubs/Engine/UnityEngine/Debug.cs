@@ -12,27 +12,12 @@ namespace UnityEngine
             Write(null, message);
         }
 
-        public static void Log(object message, Object context)
-        {
-            Write(null, message);
-        }
-
         public static void LogWarning(object message)
         {
             Write("Warning", message);
         }
 
-        public static void LogWarning(object message, Object context)
-        {
-            Write("Warning", message);
-        }
-
         public static void LogError(object message)
-        {
-            Write("Error", message);
-        }
-
-        public static void LogError(object message, Object context)
         {
             Write("Error", message);
         }
@@ -45,11 +30,6 @@ namespace UnityEngine
         public static void LogWarningFormat(string format, params object[] args)
         {
             Write("Warning", string.Format(format, args));
-        }
-
-        public static void LogErrorFormat(string format, params object[] args)
-        {
-            Write("Error", string.Format(format, args));
         }
 
         public static void LogException(Exception exception)

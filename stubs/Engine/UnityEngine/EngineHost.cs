@@ -131,14 +131,9 @@ namespace UnityEngine
             Input.PendingMousePosition = screenPos;
         }
 
-        public static void Touch(Vector2 position, TouchPhase phase = TouchPhase.Began)
+        public static void Touch(Vector2 position)
         {
-            Input.PendingTouches.Add(new UnityEngine.Touch
-            {
-                position = position,
-                phase = phase,
-                fingerId = Input.PendingTouches.Count
-            });
+            Input.PendingTouches.Add(new UnityEngine.Touch { position = position });
         }
 
         private static void RunStarts()

@@ -11,10 +11,6 @@ namespace UnityEngine
         internal readonly List<Component> Components = new List<Component>();
         private bool _activeSelf = true;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -154,13 +150,6 @@ namespace UnityEngine
             return Components.FirstOrDefault(type.IsInstanceOfType);
         }
 
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            var list = new List<T>();
-            CollectInChildren(includeInactive, list, true);
-            return list.FirstOrDefault();
-        }
-
         public void GetComponentsInChildren<T>(List<T> results)
         {
             GetComponentsInChildren(false, results);
@@ -169,14 +158,7 @@ namespace UnityEngine
         public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
         {
             results.Clear();
-            CollectInChildren(includeInactive, results, false);
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            var list = new List<T>();
-            CollectInChildren(includeInactive, list, false);
-            return list.ToArray();
+            CollectInChildren(includeInactive, results);
         }
 
         public T GetComponentInParent<T>()
@@ -195,31 +177,23 @@ namespace UnityEngine
             return default(T);
         }
 
-        private bool CollectInChildren<T>(bool includeInactive, List<T> results, bool firstOnly)
+        private void CollectInChildren<T>(bool includeInactive, List<T> results)
         {
             if (!includeInactive && !activeInHierarchy)
             {
-                return false;
+                return;
             }
             foreach (var c in Components)
             {
                 if (c is T found)
                 {
                     results.Add(found);
-                    if (firstOnly)
-                    {
-                        return true;
-                    }
                 }
             }
             foreach (var child in transform.Children)
             {
-                if (child.gameObject.CollectInChildren(includeInactive, results, firstOnly) && firstOnly)
-                {
-                    return true;
-                }
+                child.gameObject.CollectInChildren(includeInactive, results);
             }
-            return false;
         }
 
         public void SendMessage(string methodName)

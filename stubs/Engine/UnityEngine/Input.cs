@@ -23,24 +23,9 @@ namespace UnityEngine
             return Keys.Contains(key);
         }
 
-        public static bool GetKey(KeyCode key)
-        {
-            return Keys.Contains(key);
-        }
-
         public static bool GetMouseButtonDown(int button)
         {
             return MouseButtons.Contains(button);
-        }
-
-        public static bool GetMouseButton(int button)
-        {
-            return MouseButtons.Contains(button);
-        }
-
-        public static Touch GetTouch(int index)
-        {
-            return Touches[index];
         }
 
         internal static void BeginFrame()
@@ -74,19 +59,6 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
-
         public Vector2 position { get; set; }
-
-        public TouchPhase phase { get; set; }
-    }
-
-    public enum TouchPhase
-    {
-        Began,
-        Moved,
-        Stationary,
-        Ended,
-        Canceled
     }
 }

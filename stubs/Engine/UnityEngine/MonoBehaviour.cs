@@ -22,10 +22,5 @@ namespace UnityEngine
                 CoroutineScheduler.Stop(routine);
             }
         }
-
-        public void StopAllCoroutines()
-        {
-            CoroutineScheduler.StopAll(this);
-        }
     }
 }

@@ -1,6 +1,4 @@
-// Stands in for UnityEngine.Object: names, destruction (with Unity's destroyed-equals-null), object search.
-using System.Linq;
-
+// Stands in for UnityEngine.Object: names, destruction (with Unity's destroyed-equals-null).
 namespace UnityEngine
 {
     public class Object
@@ -35,38 +33,6 @@ namespace UnityEngine
                 return;
             }
             obj.IsDestroyed = true;
-        }
-
-        public static void DontDestroyOnLoad(Object target)
-        {
-            var go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go != null && go.transform.parent != null)
-            {
-                Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
-            }
-        }
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            foreach (var go in EngineHost.Objects.ToList())
-            {
-                if (!go.activeInHierarchy)
-                {
-                    continue;
-                }
-                if (go is T self)
-                {
-                    return self;
-                }
-                foreach (var c in go.Components)
-                {
-                    if (c is T found)
-                    {
-                        return found;
-                    }
-                }
-            }
-            return null;
         }
 
         public static implicit operator bool(Object obj)

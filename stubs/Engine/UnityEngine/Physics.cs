@@ -17,13 +17,6 @@ namespace UnityEngine
             return count;
         }
 
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity)
-        {
-            var hits = Cast(origin, direction, maxDistance);
-            hitInfo = hits.OrderBy(h => h.distance).FirstOrDefault();
-            return hits.Count > 0;
-        }
-
         private static List<RaycastHit> Cast(Vector3 origin, Vector3 direction, float maxDistance)
         {
             var ray = new Ray(origin, direction);
@@ -45,8 +38,7 @@ namespace UnityEngine
                     {
                         collider = collider,
                         rigidbody = collider.attachedRigidbody,
-                        distance = distance,
-                        point = ray.GetPoint(distance)
+                        distance = distance
                     });
                 }
             }
@@ -61,9 +53,5 @@ namespace UnityEngine
         public Rigidbody rigidbody { get; internal set; }
 
         public float distance { get; set; }
-
-        public Vector3 point { get; set; }
-
-        public Transform transform => rigidbody != null ? rigidbody.transform : collider?.transform;
     }
 }

@@ -32,39 +32,14 @@ namespace UnityEngine
             Values[key] = value;
         }
 
-        public static void SetFloat(string key, float value)
-        {
-            Values[key] = value;
-        }
-
         public static void SetString(string key, string value)
         {
             Values[key] = value;
         }
 
-        public static int GetInt(string key, int defaultValue = 0)
-        {
-            return Values.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
-        }
-
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            return Values.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
-        }
-
         public static string GetString(string key, string defaultValue = "")
         {
             return Values.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
-        }
-
-        public static bool HasKey(string key)
-        {
-            return Values.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            Values.Remove(key);
         }
 
         public static void DeleteAll()
@@ -93,9 +68,6 @@ namespace UnityEngine
                 {
                     case JTokenType.Integer:
                         Values[pair.Key] = pair.Value.Value<int>();
-                        break;
-                    case JTokenType.Float:
-                        Values[pair.Key] = pair.Value.Value<float>();
                         break;
                     default:
                         Values[pair.Key] = pair.Value.Value<string>();

@@ -23,10 +23,5 @@ namespace UnityEngine
         {
             return minInclusive < maxExclusive ? _random.Next(minInclusive, maxExclusive) : minInclusive;
         }
-
-        public static float Range(float minInclusive, float maxInclusive)
-        {
-            return minInclusive + (maxInclusive - minInclusive) * value;
-        }
     }
 }

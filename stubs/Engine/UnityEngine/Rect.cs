@@ -1,4 +1,4 @@
-// Stands in for UnityEngine.Rect.
+// Stands in for UnityEngine.Rect (its size).
 using Newtonsoft.Json;
 
 namespace UnityEngine
@@ -6,15 +6,11 @@ namespace UnityEngine
     [JsonObject(MemberSerialization.Fields)]
     public struct Rect
     {
-        public float x;
-        public float y;
         public float width;
         public float height;
 
-        public Rect(float x, float y, float width, float height)
+        public Rect(float width, float height)
         {
-            this.x = x;
-            this.y = y;
             this.width = width;
             this.height = height;
         }

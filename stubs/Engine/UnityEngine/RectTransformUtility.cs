@@ -8,12 +8,5 @@ namespace UnityEngine
             worldPoint = new Vector3(screenPoint.x, screenPoint.y, rect.position.z);
             return true;
         }
-
-        public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
-        {
-            ScreenPointToWorldPointInRectangle(rect, screenPoint, cam, out var world);
-            localPoint = rect.InverseTransformPoint(world);
-            return true;
-        }
     }
 }

@@ -19,11 +19,6 @@ namespace UnityEngine
             return (T)Load(path, typeof(T));
         }
 
-        public static Object Load(string path)
-        {
-            return Load(path, typeof(TextAsset));
-        }
-
         private static Object Load(string path, Type type)
         {
             string assetName = Path.GetFileName(path);

@@ -9,10 +9,6 @@ namespace UnityEngine
 
         public static float unscaledTime { get; private set; }
 
-        public static float unscaledDeltaTime { get; private set; }
-
-        public static float realtimeSinceStartup => unscaledTime;
-
         public static int frameCount { get; private set; }
 
         public static float timeScale { get; set; } = 1f;
@@ -20,7 +16,6 @@ namespace UnityEngine
         internal static void Advance(float dt)
         {
             frameCount++;
-            unscaledDeltaTime = dt;
             unscaledTime += dt;
             deltaTime = dt * timeScale;
             time += deltaTime;
@@ -28,7 +23,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            time = deltaTime = unscaledTime = unscaledDeltaTime = 0f;
+            time = deltaTime = unscaledTime = 0f;
             frameCount = 0;
             timeScale = 1f;
         }

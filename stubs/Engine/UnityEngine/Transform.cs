@@ -20,8 +20,6 @@ namespace UnityEngine
             set { SetParent(value); }
         }
 
-        public int childCount => Children.Count;
-
         public Vector3 position
         {
             get { return ParentTransform == null ? localPosition : ParentTransform.TransformPoint(localPosition); }
@@ -32,12 +30,6 @@ namespace UnityEngine
         {
             get { return ParentTransform == null ? localRotation : ParentTransform.rotation * localRotation; }
             set { localRotation = ParentTransform == null ? value : Quaternion.Inverse(ParentTransform.rotation) * value; }
-        }
-
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
         }
 
         public Vector3 localEulerAngles
@@ -73,25 +65,6 @@ namespace UnityEngine
             }
         }
 
-        public Transform GetChild(int index)
-        {
-            return Children[index];
-        }
-
-        public Transform Find(string n)
-        {
-            var current = this;
-            foreach (var part in n.Split('/'))
-            {
-                current = current.Children.Find(c => c.name == part);
-                if (current == null)
-                {
-                    return null;
-                }
-            }
-            return current;
-        }
-
         public Vector3 TransformPoint(Vector3 point)
         {
             return position + rotation * Vector3.Scale(lossyScale, point);
@@ -102,11 +75,6 @@ namespace UnityEngine
             var local = Quaternion.Inverse(rotation) * (point - position);
             var scale = lossyScale;
             return new Vector3(Divide(local.x, scale.x), Divide(local.y, scale.y), Divide(local.z, scale.z));
-        }
-
-        public void LookAt(Vector3 worldPosition)
-        {
-            LookAt(worldPosition, Vector3.up);
         }
 
         public void LookAt(Vector3 worldPosition, Vector3 worldUp)

@@ -1,5 +1,4 @@
-// Stands in for UnityEngine's yield instructions: YieldInstruction, WaitForSeconds, WaitForEndOfFrame, CustomYieldInstruction.
-using System.Collections;
+// Stands in for UnityEngine's yield instructions: YieldInstruction, WaitForSeconds, WaitForEndOfFrame.
 
 namespace UnityEngine
 {
@@ -19,21 +18,5 @@ namespace UnityEngine
 
     public sealed class WaitForEndOfFrame : YieldInstruction
     {
-    }
-
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-
-        public object Current => null;
-
-        public bool MoveNext()
-        {
-            return keepWaiting;
-        }
-
-        public virtual void Reset()
-        {
-        }
     }
 }

@@ -1,27 +1,10 @@
-// Stands in for UnityEngine.EventSystems: PointerEventData and the EventSystem it belongs to.
+// Stands in for UnityEngine.EventSystems.PointerEventData: the pointer's screen position and the camera that saw the press.
 namespace UnityEngine.EventSystems
 {
     public class PointerEventData
     {
-        public PointerEventData(EventSystem eventSystem)
-        {
-            this.eventSystem = eventSystem;
-        }
-
-        public EventSystem eventSystem { get; }
-
         public Vector2 position { get; set; }
 
         public Camera pressEventCamera { get; set; }
-    }
-
-    public class EventSystem : MonoBehaviour
-    {
-        public static EventSystem current { get; set; }
-
-        private void OnEnable()
-        {
-            current = this;
-        }
     }
 }

@@ -8,8 +8,6 @@ namespace UnityEngine.Networking
     {
         private volatile byte[] _data;
 
-        public byte[] data => _data;
-
         public string text => _data == null ? "" : Encoding.UTF8.GetString(_data);
 
         internal void ReceiveData(byte[] received)

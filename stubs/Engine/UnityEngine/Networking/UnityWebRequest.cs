@@ -1,10 +1,8 @@
 // Stands in for UnityEngine.Networking.UnityWebRequest: real HTTP through one shared HttpClient, run on a background task.
 using System;
 using System.Collections.Generic;
-using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
-using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -13,7 +11,6 @@ namespace UnityEngine.Networking
     public class UnityWebRequest : IDisposable
     {
         public const string kHttpVerbGET = "GET";
-        public const string kHttpVerbPOST = "POST";
 
         private static readonly HttpClient Client = new HttpClient { Timeout = Timeout.InfiniteTimeSpan };
 
@@ -21,10 +18,6 @@ namespace UnityEngine.Networking
         private readonly CancellationTokenSource _abort = new CancellationTokenSource();
         private UnityWebRequestAsyncOperation _operation;
         private volatile bool _done;
-
-        public UnityWebRequest(string url) : this(url, kHttpVerbGET)
-        {
-        }
 
         public UnityWebRequest(string url, string method)
         {
@@ -49,8 +42,6 @@ namespace UnityEngine.Networking
 
         public int timeout { get; set; }
 
-        public bool isDone => _done;
-
         public bool isNetworkError { get; private set; }
 
         public bool isHttpError { get; private set; }
@@ -64,21 +55,9 @@ namespace UnityEngine.Networking
             return new UnityWebRequest(uri, kHttpVerbGET, new DownloadHandlerBuffer(), null);
         }
 
-        public static UnityWebRequest Post(string uri, string postData)
-        {
-            var body = Encoding.UTF8.GetBytes(WebUtility.UrlEncode(postData ?? ""));
-            var upload = new UploadHandlerRaw(body) { contentType = "application/x-www-form-urlencoded" };
-            return new UnityWebRequest(uri, kHttpVerbPOST, new DownloadHandlerBuffer(), upload);
-        }
-
         public void SetRequestHeader(string name, string value)
         {
             _headers[name] = value;
-        }
-
-        public UnityWebRequestAsyncOperation Send()
-        {
-            return SendWebRequest();
         }
 
         public UnityWebRequestAsyncOperation SendWebRequest()
@@ -87,7 +66,7 @@ namespace UnityEngine.Networking
             {
                 return _operation;
             }
-            _operation = new UnityWebRequestAsyncOperation(this);
+            _operation = new UnityWebRequestAsyncOperation();
             int generation = EngineHost.Generation;
             EngineHost.BeginBackground();
             Task.Run(async () =>
@@ -178,11 +157,5 @@ namespace UnityEngine.Networking
 
     public class UnityWebRequestAsyncOperation : AsyncOperation
     {
-        internal UnityWebRequestAsyncOperation(UnityWebRequest request)
-        {
-            webRequest = request;
-        }
-
-        public UnityWebRequest webRequest { get; }
     }
 }

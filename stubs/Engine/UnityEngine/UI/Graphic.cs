@@ -1,9 +1,8 @@
-// Stands in for UnityEngine.UI.Graphic: the base of drawn UI elements (colour, RectTransform); nothing is drawn.
+// Stands in for UnityEngine.UI.Graphic: the base of drawn UI elements (on a RectTransform); nothing is drawn.
 namespace UnityEngine.UI
 {
     [RequireComponent(typeof(RectTransform))]
     public abstract class Graphic : MonoBehaviour
     {
-        public Color color { get; set; } = Color.white;
     }
 }

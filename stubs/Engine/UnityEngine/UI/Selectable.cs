@@ -4,6 +4,5 @@ namespace UnityEngine.UI
     [RequireComponent(typeof(RectTransform))]
     public class Selectable : MonoBehaviour
     {
-        public bool interactable { get; set; } = true;
     }
 }
