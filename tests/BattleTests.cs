@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Threading;
 using Common.Client.Battle;
 using Common.Client.Controllers;
 using Common.Client.Data;
@@ -324,9 +323,9 @@ ships:{'1':{battles:" + battles + ",flag:'red',skin:'plain',flags:['red'],skins:
             Assert.True(a.Ship.Sail.GetHealth(actions.World.Now) < 400);
             Assert.False(actions.Consume(0, ConsumeType.Plank));
             Assert.False(actions.Consume(0, ConsumeType.Sailcloth));
-            Thread.Sleep(1100);
-            Assert.Equal(900, a.Ship.Hull.GetHealth(actions.World.Now));
-            Assert.Equal(400, a.Ship.Sail.GetHealth(actions.World.Now));
+            var later = actions.World.Now + 1100;
+            Assert.Equal(900, a.Ship.Hull.GetHealth(later));
+            Assert.Equal(400, a.Ship.Sail.GetHealth(later));
             Assert.Equal((1, 0), (a.Consumables.Plank, a.Consumables.Sailcloth));
             Assert.True(actions.Consume(0, ConsumeType.SpeedBuff));
             Assert.False(actions.Consume(0, ConsumeType.SpeedBuff));

@@ -1,4 +1,3 @@
-using Common.Client.Controllers;
 using Common.Client.Data;
 using Common.Client.Extension;
 using Common.Client.Serializers;
@@ -11,7 +10,6 @@ using Common.Models.Price;
 using Common.Models.Results;
 using Common.Models.Reward;
 using Newtonsoft.Json.Linq;
-using SailShips;
 using Warship.Models.Data.Achievements;
 using Warship.Models.Data.Awards;
 using Warship.Models.Data.Chest;
@@ -36,13 +34,8 @@ public class EconomyTests
         return data;
     }
 
-    static PlayerData Player(string json, CommonData data = null)
-    {
-        App.EventsManager ??= new EventsManager();
-        var player = new PlayerData(new ApiController("http://backend.invalid/", null, null), null, data ?? new CommonData(), null);
-        Assert.True(player.SetUser(JObject.Parse(json)));
-        return player;
-    }
+    static PlayerData Player(string json, CommonData data = null) =>
+        Tests.BattleData.MakePlayer(data ?? new CommonData(), JObject.Parse(json));
 
     // Job 1
     [Fact]

@@ -1,5 +1,3 @@
-using System;
-
 namespace Common.Models.Messages
 {
 	/// <summary>
@@ -8,6 +6,5 @@ namespace Common.Models.Messages
 	public class Message
 	{
 		public string Type { get; set; }
-		public DateTime Time { get; set; }
 	}
 }

@@ -7,10 +7,6 @@ namespace Warship.Runtime.Controllers
     {
         void SendOperation(byte opCode, IBattleEvent ev);
 
-        void SendEvent(IBattleEvent ev);
-
-        void SendEvent(int reciever, IBattleEvent ev);
-
         void Consume(byte playerId, ConsumeType consume);
 
         void Shoot(byte playerId, Broadside broadside, CannonballType ammo);

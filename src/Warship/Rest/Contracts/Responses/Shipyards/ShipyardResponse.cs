@@ -9,7 +9,6 @@ namespace Warship.Rest.Contracts.Responses.Shipyards
     public class ShipyardResponse
     {
         public int Level { get; set; }
-        public int Builds { get; set; }
         public int Views { get; set; }
         public int SkipPrice { get; set; }
         public List<OperationState> Queue { get; set; }
