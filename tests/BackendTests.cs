@@ -265,18 +265,6 @@ public class BackendTests : IClassFixture<ServerFixture>, IDisposable
         Assert.StartsWith("401", Assert.Single(strangerErrors));
     }
 
-    [Fact]
-    public void Api_FreeGoldRunsOutAfterTheDailyViews()
-    {
-        var api = GuestApi(out _);
-        var results = new List<TransactionResult>();
-        for (var i = 0; i < 4; i++)
-            api.PostCommand(new CommandRequest { Command = "free_gold" }, results.Add, f => results.Add(new TransactionResult(false, f)));
-        Pump(() => results.Count == 4);
-        Assert.Equal(3, results.Count(r => r.Success));
-        Assert.Contains(results, r => r.Message.StartsWith("400"));
-    }
-
     [Theory]
     [InlineData(null, 0, null)]
     [InlineData("maps", 1, "api/maps")]

@@ -20,7 +20,7 @@ public static class PlayerEndpoints
             var account = store.FindByBearer(request);
             if (account == null)
                 return Reply.Unauthorized();
-            lock (account)
+            lock (account.Player)
                 return Reply.Json(account.Player.DeepClone());
         });
 
@@ -31,7 +31,7 @@ public static class PlayerEndpoints
                 return Reply.Unauthorized();
             var body = await Reply.Body(request);
             var parameters = body["params"] as JObject ?? new JObject();
-            lock (account)
+            lock (account.Player)
             {
                 switch ((string)body["action"])
                 {
@@ -53,16 +53,16 @@ public static class PlayerEndpoints
             var body = await Reply.Body(request);
             if ((string)body["command"] != "free_gold")
                 return Reply.Fail(400, "Unknown command " + body["command"]);
-            lock (account)
+            lock (account.Player)
                 return FreeGold(account.Player, collections);
         });
 
-        app.MapMethods("/api/player/adv", new[] { "GET", "POST" }, (HttpRequest request) =>
+        app.MapPost("/api/player/adv", (HttpRequest request) =>
         {
             var account = store.FindByBearer(request);
             if (account == null)
                 return Reply.Unauthorized();
-            lock (account)
+            lock (account.Player)
                 return Reply.Json(new JObject { ["foo"] = FreeGoldCounter(account.Player, collections).Value });
         });
 

@@ -5,6 +5,8 @@ using Newtonsoft.Json.Linq;
 
 public class PlayerStore
 {
+    private static readonly TimeSpan AccessLifetime = TimeSpan.FromHours(1);
+    private static readonly TimeSpan RefreshLifetime = TimeSpan.FromDays(30);
     private readonly List<Account> _accounts = new List<Account>();
     private readonly JObject _newPlayer;
 
@@ -15,8 +17,6 @@ public class PlayerStore
     }
 
     public string DataDir { get; }
-    public TimeSpan AccessLifetime { get; set; } = TimeSpan.FromHours(1);
-    public TimeSpan RefreshLifetime { get; set; } = TimeSpan.FromDays(30);
 
     public List<Account> Accounts
     {

@@ -33,19 +33,12 @@ public static class Reply
     }
 
     /// <summary>
-    /// The request body as a JSON object; an empty or unreadable body gives an empty object.
+    /// The request body as a JSON object; an empty body gives an empty object.
     /// </summary>
     public static async Task<JObject> Body(HttpRequest request)
     {
         using var reader = new StreamReader(request.Body, Encoding.UTF8);
         var text = await reader.ReadToEndAsync();
-        try
-        {
-            return string.IsNullOrWhiteSpace(text) ? new JObject() : JObject.Parse(text);
-        }
-        catch (JsonException)
-        {
-            return new JObject();
-        }
+        return string.IsNullOrWhiteSpace(text) ? new JObject() : JObject.Parse(text);
     }
 }

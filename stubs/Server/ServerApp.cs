@@ -6,7 +6,7 @@ using Microsoft.Extensions.Logging;
 public static class ServerApp
 {
     /// <summary>
-    /// Listens on --urls (default http://127.0.0.1:5080); data files come from --data (default the data folder beside the binary).
+    /// Listens on --urls (default http://127.0.0.1:5080); data files come from the data folder beside the binary.
     /// </summary>
     public static WebApplication Build(string[] args)
     {
@@ -18,17 +18,16 @@ public static class ServerApp
         builder.Logging.SetMinimumLevel(LogLevel.Warning);
         if (string.IsNullOrEmpty(builder.Configuration["urls"]))
             builder.WebHost.UseUrls("http://127.0.0.1:5080");
-        var dataDir = builder.Configuration["data"] ?? Path.Combine(AppContext.BaseDirectory, "data");
+        var dataDir = Path.Combine(AppContext.BaseDirectory, "data");
 
         var store = new PlayerStore(dataDir);
         var collections = new StaticCollections(dataDir);
         builder.Services.AddSingleton(store);
-        builder.Services.AddSingleton(collections);
 
         var app = builder.Build();
         AuthEndpoints.Map(app, store);
         PlayerEndpoints.Map(app, store, collections);
-        StaticEndpoints.Map(app, store, collections);
+        StaticEndpoints.Map(app, collections);
         ShipyardEndpoints.Map(app, store);
         return app;
     }

@@ -3,7 +3,7 @@ using Microsoft.AspNetCore.Builder;
 
 public static class StaticEndpoints
 {
-    public static void Map(WebApplication app, PlayerStore store, StaticCollections collections)
+    public static void Map(WebApplication app, StaticCollections collections)
     {
         app.MapGet("/api/versions", () => Reply.Json(collections.Versions()));
 
