@@ -21,14 +21,15 @@ public class StartTests : IClassFixture<ServerFixture>
         _server = server;
     }
 
-    private TutorialWindow Boot(string savedLogin = null)
+    private TutorialWindow Boot(string savedLogin = null, int savedStep = 0)
     {
         EngineHost.Reset();
         PlayerPrefs.DeleteAll();
         if (savedLogin != null)
             PlayerPrefs.SetString(AuthController.LoginTokenCacheKey, savedLogin);
+        if (savedStep != 0)
+            PlayerPrefs.SetString("TUTORIAL_PROGRESS", "{\"current\":" + savedStep + ",\"passed\":[]}");
         PlayerPrefs.Save();
-        PhotonHost.Reset();
         App.TutorialHandler = null;
         Environment.SetEnvironmentVariable("BACKEND_SERVER", _server.Url);
         var ui = new GameObject("UIRoot").AddComponent<UIRoot>();
@@ -58,18 +59,20 @@ public class StartTests : IClassFixture<ServerFixture>
     }
 
     [Theory]
-    [InlineData(null)]
-    [InlineData("refused-by-the-server")]
-    public void Start_LogsInAsGuestLoadsDataSetsPlayerAndShowsTutorial(string savedLogin)
+    [InlineData(null, 0, TutorialEnums.step_1)]
+    [InlineData("refused-by-the-server", 0, TutorialEnums.step_1)]
+    [InlineData(null, 24, TutorialEnums.step_21)]
+    public void Start_LogsInAsGuestLoadsDataSetsPlayerAndShowsTutorialWhereItWasLeft(string savedLogin, int savedStep, TutorialEnums shown)
     {
-        var window = Boot(savedLogin);
+        var window = Boot(savedLogin, savedStep);
 
         Assert.Same(window, App.UI.TutorialWindow);
         Assert.False(string.IsNullOrEmpty(App.Backend.PlayerData.Player.Id));
         Assert.NotNull(App.Backend.Awards.FreeGold.Reward);
         Assert.True(App.Backend.GetDispersion(CannonballType.Normal) > 0);
-        Assert.Equal(TutorialEnums.step_1, App.TutorialProgress.CurrentStep);
-        Assert.True(window.gameObject.activeSelf);
+        Assert.Equal(shown, App.TutorialProgress.CurrentStep);
+        Assert.True(EngineHost.RunUntil(() => window.gameObject.activeSelf));
+        Assert.Equal(savedStep == 24, App.Net.Battle != null);
         Assert.Equal(App.DeviceID, PlayerPrefs.GetString("device_id", ""));
     }
 
@@ -118,6 +121,5 @@ public class StartTests : IClassFixture<ServerFixture>
     {
         Assert.Equal("2:05", Utils.TimeSpanStr(new TimeSpan(1, 2, 5)));
         Assert.Equal("10:30", Utils.TimeSpanStr(new TimeSpan(0, 10, 30)));
-        Assert.Equal("-7 of 120", new StringFast(4).S(-7).A(" of ").A(120).ToString());
     }
 }

@@ -26,7 +26,7 @@ public class TutorialTests : IDisposable
     {
         EngineHost.Reset();
         PlayerPrefs.DeleteAll();
-        typeof(Bootstrapper).GetProperty("Coroutine").SetValue(null, new GameObject("Bootstrapper").AddComponent<CoroutineHost>());
+        Bootstrapper.Coroutine = new GameObject("Bootstrapper").AddComponent<CoroutineHost>();
         Boot.Localization = new Localization();
         App.UIManager = new UIManager();
         App.EventsManager = new EventsManager();

@@ -19,11 +19,8 @@ namespace SailShips
                 {"step", (int) step},
                 {"step_end", stepEndName}
             };
-            if (additionalData != null)
-            {
-                foreach (var pair in additionalData)
-                    data[pair.Key] = pair.Value;
-            }
+            foreach (var pair in additionalData)
+                data[pair.Key] = pair.Value;
             Event("tutorial_step_finished", data);
         }
 
