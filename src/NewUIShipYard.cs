@@ -97,7 +97,6 @@ public class NewUIShipYard : MonoBehaviour
         blockAllUI = true;
         App.Ads.ShowRewarded(result =>
         {
-            // Only a video watched to the end skips the build.
             if (result == ShowResult.Finished)
             {
                 Post("api/shipyard/skip_ad", shipId, null);

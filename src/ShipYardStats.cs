@@ -28,8 +28,6 @@ public class ShipYardStats : MonoBehaviour
     [SerializeField]
     private Sprite woodImage;
 
-    public int previewShipId { get; private set; }
-
     public void UpDateShipYardStatsFunc(int shipId)
     {
         // Wood (-1) is no ship: it has only a name and no stats.
@@ -50,7 +48,6 @@ public class ShipYardStats : MonoBehaviour
 
     public void PreviewShip(int shipId)
     {
-        previewShipId = shipId;
         preview.sprite = shipId == -1 ? woodImage : App.ViewData.ShipIcon(shipId);
         gameObject.SetActive(true);
     }

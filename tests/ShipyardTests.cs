@@ -23,20 +23,16 @@ public class ShipyardTests : IClassFixture<ServerFixture>, IDisposable
         _server = server;
         EngineHost.Reset();
         PlayerPrefs.DeleteAll();
-        App.EventsManager = new EventsManager();
-        App.Analytics = new Analytics();
-        App.DeviceID = Guid.NewGuid().ToString("N");
-        App.BackendServer = server.Url;
-        App.ViewData = new ViewData();
-        App.Ads = new Ads();
-        Boot.Localization = new Localization();
-        App.Backend = new Backend(server.Url);
-        var ready = false;
-        App.Backend.Start(() => ready = true, e => Assert.Fail(e));
-        Assert.True(EngineHost.RunUntil(() => ready), string.Join("\n", EngineHost.Log));
+        Environment.SetEnvironmentVariable("BACKEND_SERVER", server.Url);
+        new TutorialProgress { CurrentStep = TutorialEnums.Finished };
+        var ui = new GameObject("UI").AddComponent<UIRoot>();
+        ui.ShipYardStats = Wire(new GameObject("Stats").AddComponent<ShipYardStats>());
+        var boot = new GameObject("Bootstrapper");
+        boot.SetActive(false);
+        Set(boot.AddComponent<Bootstrapper>(), "_uiRoot", ui);
+        boot.SetActive(true);
+        Assert.True(EngineHost.RunUntil(() => App.Purchaser.Premiums.Count == 2), string.Join("\n", EngineHost.Log));
 
-        App.UI = new GameObject("UI").AddComponent<UIRoot>();
-        App.UI.ShipYardStats = Wire(new GameObject("Stats").AddComponent<ShipYardStats>());
         var yard = new GameObject("Yard");
         yard.SetActive(false);
         _yard = yard.AddComponent<NewUIShipYard>();
@@ -178,7 +174,7 @@ public class ShipyardTests : IClassFixture<ServerFixture>, IDisposable
     {
         Press(_builds[1], "info");
         Assert.Equal("Sloop", Text(App.UI.ShipYardStats, "shipName"));
-        Assert.Equal(0, App.UI.ShipYardStats.previewShipId);
+        Assert.Equal("0", Get<Image>(App.UI.ShipYardStats, "preview").sprite.name);
 
         Press(_queue[0], "background");
         Press(_queue[1], "background");

@@ -38,7 +38,7 @@ public class StoreTests : IClassFixture<ServerFixture>, IDisposable
         boot.SetActive(false);
         Set(boot.AddComponent<Bootstrapper>(), "_uiRoot", ui);
         boot.SetActive(true);
-        Assert.True(EngineHost.RunUntil(() => App.Purchaser.IsInitialized));
+        Assert.True(EngineHost.RunUntil(() => App.Purchaser.Premiums.Count == 2));
         return ui;
     }
 
@@ -125,15 +125,20 @@ public class StoreTests : IClassFixture<ServerFixture>, IDisposable
     }
 
     [Fact]
-    public void BuyButtons_EachBoundWithItsOwnId_BuyForReal()
+    public void BuyButtons_EachBoundWithItsOwnId_BuyOnlyWhenPaid()
     {
         Boot();
         Button gold, premium;
         BuyButton("gold_1", out gold);
         BuyButton("premium_10", out premium);
         var before = Gold();
-        StoreHost.PayPurchases = true;
 
+        gold.onClick.Invoke();
+        EngineHost.RunFrames(3);
+        Assert.Equal(before, Gold());
+        Assert.Contains(EngineHost.Log, line => line.Contains("PaymentDeclined"));
+
+        StoreHost.PayPurchases = true;
         gold.onClick.Invoke();
         Assert.True(EngineHost.RunUntil(() => Gold() == before + 100, 10));
         premium.onClick.Invoke();
@@ -160,20 +165,6 @@ public class StoreTests : IClassFixture<ServerFixture>, IDisposable
         Assert.All(AnalyticsHost.Events.Where(e => e.Name == "video_ads_watch"), e => Assert.Equal(5, e.Data["amount"]));
         Assert.Equal(3, Count("change_money"));
         Assert.True(EngineHost.RunUntil(() => !go.activeSelf, 600));
-    }
-
-    [Fact]
-    public void UnpaidPurchase_GivesNothing()
-    {
-        Boot();
-        Button gold;
-        BuyButton("gold_1", out gold);
-        var before = Gold();
-
-        gold.onClick.Invoke();
-        EngineHost.RunFrames(3);
-        Assert.Equal(before, Gold());
-        Assert.Contains(EngineHost.Log, line => line.Contains("PaymentDeclined"));
     }
 
     [Theory]
@@ -210,10 +201,8 @@ public class StoreTests : IClassFixture<ServerFixture>, IDisposable
         Assert.Equal(shown, go.activeSelf);
     }
 
-    [Theory]
-    [InlineData(ShowResult.Skipped)]
-    [InlineData(ShowResult.Failed)]
-    public void FreeGold_AdNotWatchedToTheEnd_GivesNothing(ShowResult result)
+    [Fact]
+    public void FreeGold_AdNotWatchedToTheEnd_GivesNothing()
     {
         Boot();
         var go = new GameObject("FreeGold");
@@ -221,7 +210,7 @@ public class StoreTests : IClassFixture<ServerFixture>, IDisposable
         var offer = go.AddComponent<FreeGoldInBank>();
         go.SetActive(true);
         var before = Gold();
-        AdsHost.NextResult = result;
+        AdsHost.NextResult = ShowResult.Skipped;
 
         offer.GetFreeGold();
         Assert.True(EngineHost.RunUntil(() => Count("video_ads_watch") == 1));

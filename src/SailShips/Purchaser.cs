@@ -29,11 +29,6 @@ namespace SailShips
 		/// </summary>
 		public event Action<ProductData> Paid;
 
-		public bool IsInitialized
-		{
-			get { return _controller != null; }
-		}
-
 		public Purchaser()
 		{
 			Premiums = new List<ProductData>();

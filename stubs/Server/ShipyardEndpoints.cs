@@ -112,7 +112,6 @@ public static class ShipyardEndpoints
         return new JObject
         {
             ["level"] = level["level"],
-            ["builds"] = state.State["builds"],
             ["views"] = state.State["views"],
             ["skipPrice"] = level["skipPrice"],
             ["queue"] = queue,
