@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Common.Client.Controllers;
 using Common.Client.Data;
-using Common.Client.IO;
 using Common.Models.Data;
 using Common.Models.Results;
 using Newtonsoft.Json.Linq;
@@ -77,16 +76,7 @@ namespace SailShips
 
         public void RewardFreeGold(Action<TransactionResult> onResult)
         {
-            var command = new CommandRequest
-            {
-                Command = "free_gold",
-                Params = new Dictionary<string, object>()
-            };
-            _api.PostCommand(command, result =>
-            {
-                PlayerData.ApplyTransaction(result);
-                onResult(result);
-            }, error => onResult(new TransactionResult(false, error)));
+            PlayerData.Commands.Send("free_gold", new Dictionary<string, object>(), onResult);
         }
 
         public float GetDispersion(CannonballType type)
