@@ -150,10 +150,8 @@ public class StoreTests : IClassFixture<ServerFixture>, IDisposable
     public void FreeGold_TakesGoldUntilTheViewsRunOutAndHides()
     {
         Boot();
-        var go = new GameObject("FreeGold");
-        go.SetActive(false);
-        var offer = go.AddComponent<FreeGoldInBank>();
-        go.SetActive(true);
+        var offer = FreeGold();
+        var go = offer.gameObject;
         var before = Gold();
 
         for (var view = 1; view <= 3; view++)
@@ -193,10 +191,7 @@ public class StoreTests : IClassFixture<ServerFixture>, IDisposable
             Assert.True(result.Success);
         }
         ui.Bank.SetActive(bankOpen);
-        var go = new GameObject("FreeGold");
-        go.SetActive(false);
-        go.AddComponent<FreeGoldInBank>();
-        go.SetActive(true);
+        var go = FreeGold().gameObject;
         EngineHost.RunUntil(() => !go.activeSelf, 200);
         Assert.Equal(shown, go.activeSelf);
     }
@@ -205,10 +200,8 @@ public class StoreTests : IClassFixture<ServerFixture>, IDisposable
     public void FreeGold_AdNotWatchedToTheEnd_GivesNothing()
     {
         Boot();
-        var go = new GameObject("FreeGold");
-        go.SetActive(false);
-        var offer = go.AddComponent<FreeGoldInBank>();
-        go.SetActive(true);
+        var offer = FreeGold();
+        var go = offer.gameObject;
         var before = Gold();
         AdsHost.NextResult = ShowResult.Skipped;
 
@@ -219,5 +212,14 @@ public class StoreTests : IClassFixture<ServerFixture>, IDisposable
         Assert.Equal("no_reward", AnalyticsHost.Events.Single(e => e.Name == "video_ads_watch").Data["reward_type"]);
         Assert.Equal(0, Count("change_money"));
         Assert.True(go.activeSelf);
+    }
+
+    private static FreeGoldInBank FreeGold()
+    {
+        var go = new GameObject("FreeGold");
+        go.SetActive(false);
+        var offer = go.AddComponent<FreeGoldInBank>();
+        go.SetActive(true);
+        return offer;
     }
 }
