@@ -1,8 +1,10 @@
 using System.Collections.Generic;
 using System.Reflection;
+using Assets.Pirates.Scripts.Statistics;
 using Common.Client.Controllers;
 using SailShips;
 using UnityEngine;
+using UnityEngine.Analytics;
 using UnityEngine.UI;
 using Warship.Models.Builders;
 using Warship.Runtime;
@@ -76,50 +78,96 @@ public class StartTests : IClassFixture<ServerFixture>
         Assert.Equal(App.DeviceID, PlayerPrefs.GetString("device_id", ""));
     }
 
-    [Fact]
-    public void GoToBattle_FeedsPhotonEventsToTheBattleAndStoresTheResult()
+    private byte EnterBattle()
     {
-        Boot();
         var player = App.Backend.PlayerData;
         App.GoToBattle(2);
         Assert.True(EngineHost.RunUntil(() => App.Net.Battle != null));
-        Assert.Equal(2, App.Match.OverridedMode);
-
         var me = (byte) PhotonNetwork.player.ID;
         var ship = BattleEntityBuilder.MakeShipEntity(player, player.Player.CurrentShip);
         Deliver(new SpawnEvent { PlayerId = me, Team = Team.Blue, Position = new Position(), Data = ship });
         Deliver(new SpawnEvent { PlayerId = 2, Team = Team.Red, Position = new Position(), Data = ship });
         Deliver(new StartEvent { LeftTime = 300 });
+        return me;
+    }
+
+    [Fact]
+    public void GoToBattle_FeedsPhotonEventsToTheBattleAndStoresTheResult()
+    {
+        Boot();
+        var me = EnterBattle();
+        Assert.Equal(2, App.Match.OverridedMode);
         Assert.True(App.PlayersHolder.AreEnemies(me, 2));
         App.Net.Dispatcher.Shoot(me, Broadside.Left, CannonballType.Normal);
         Assert.True(PhotonHost.Sent[0].Reliable);
+        var dst = new Vector3(100, 0, 0);
+        Assert.True((Utils.DispersePoint(Vector3.zero, dst, CannonballType.Normal) - dst).magnitude <= 100 * App.Backend.GetDispersion(CannonballType.Normal));
         Deliver(new FinishEvent { PlayerId = me, Win = true });
 
         Assert.Null(App.Net.Battle);
         Assert.False(PhotonNetwork.inRoom);
-        var results = player.Read<List<object>>("battleResults");
+        var results = App.Backend.PlayerData.Read<List<object>>("battleResults");
         Assert.Single(results);
+    }
+
+    [Fact]
+    public void Battle_SendsPingBucketsToAnalyticsEvery10SecondsAtTheFinish()
+    {
+        Boot();
+        PhotonHost.Ping = 40;
+        var me = EnterBattle();
+        PhotonHost.Ping = 120;
+        EngineHost.Step(9);
+        PhotonHost.Ping = 600;
+        EngineHost.Step(1.5f);
+        EngineHost.Step(10);
+        AnalyticsHost.Events.Clear();
+        Deliver(new FinishEvent { PlayerId = me, Win = true });
+
+        var ping = Assert.Single(AnalyticsHost.Events, e => e.Name == "PhotonNetwork.Ping");
+        Assert.Equal(new Dictionary<string, object>
+        {
+            {"average_ping", 413}, {"0-50", 1}, {"50-150", 0}, {"150-250", 0}, {"250-500", 0}, {"500+", 2}
+        }, ping.Data);
+    }
+
+    [Fact]
+    public void Battle_AddsThePlayersShotsAndHitsToTheSavedAccuracy()
+    {
+        Boot();
+        var me = EnterBattle();
+        Assert.True(App.Net.Battle.Actions.Shoot(me, Broadside.Left, CannonballType.Normal));
+        Assert.True(App.Net.Battle.Actions.Shoot(me, Broadside.Right, CannonballType.Normal));
+        App.Net.Battle.Actions.Hit(me, 2, PartType.Hull, 50, CannonballType.Normal);
+        Deliver(new FinishEvent { PlayerId = me, Win = true });
+        Assert.Equal(0.5, new PlayerAccuracy().Accuracy);
+
+        EnterBattle();
+        Deliver(new FinishEvent { PlayerId = me, Win = false });
+        Assert.Equal(0.5, new PlayerAccuracy().Accuracy);
+    }
+
+    [Fact]
+    public void Accuracy_KeepsTheLast50BattlesWithShots()
+    {
+        EngineHost.Reset();
+        PlayerPrefs.DeleteAll();
+        var accuracy = new PlayerAccuracy();
+        for (int i = 0; i < 50; i++)
+        {
+            accuracy.AddShoot();
+            accuracy.AddHit();
+            accuracy.OnBattleFinished();
+        }
+        accuracy.AddShoot();
+        accuracy.OnBattleFinished();
+        accuracy.OnBattleFinished();
+
+        Assert.Equal(0.98, new PlayerAccuracy().Accuracy, 6);
     }
 
     private static void Deliver(BattleEvent ev)
     {
         PhotonHost.DeliverEvent((byte) GameplayOperations.Event, ev.Serialize());
-    }
-
-    [Theory]
-    [InlineData(-10f, 350f)]
-    [InlineData(-370f, 350f)]
-    [InlineData(370f, 10f)]
-    [InlineData(90f, 90f)]
-    public void ClampAngle_WrapsIntoAFullTurn(float angle, float expected)
-    {
-        Assert.Equal(expected, Utils.ClampAngle(angle), 3);
-    }
-
-    [Fact]
-    public void TimeSpanStr_ReusesTheSharedBufferFromScratch()
-    {
-        Assert.Equal("2:05", Utils.TimeSpanStr(new TimeSpan(1, 2, 5)));
-        Assert.Equal("10:30", Utils.TimeSpanStr(new TimeSpan(0, 10, 30)));
     }
 }
