@@ -14,11 +14,6 @@ public class SceneScriptsTests
         EngineHost.Reset();
     }
 
-    private static void Fill(object target, string field, object value)
-    {
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-    }
-
     private static GameObject WithMesh(string name, Vector3 position, int layer = 0)
     {
         var go = new GameObject(name) { layer = layer };
@@ -57,7 +52,7 @@ public class SceneScriptsTests
         ship.Player = new ShipPlayer { Id = 1, IsBot = bot };
         ship.islandTorqueSpeed = 3;
         var handler = WithMesh("Trigger", Vector3.zero).AddComponent<CollisionHandler>();
-        Fill(handler, "ship", ship);
+        Serialized.Set(handler, "ship", ship);
 
         handler.SendMessage("OnTriggerStay", WithMesh("Sea", Vector3.zero).GetComponent<Collider>());
         Assert.Equal(0, ship.islandTorqueFactor);
@@ -97,7 +92,7 @@ public class SceneScriptsTests
         flash.AddComponent<EnableDisableLog>();
         var chest = new GameObject("ChestFx");
         chest.SetActive(false);
-        Fill(chest.AddComponent<BackFxChestAnim>(), "_flash", flash);
+        Serialized.Set(chest.AddComponent<BackFxChestAnim>(), "_flash", flash);
         var animated = new GameObject("Chest").AddComponent<callAnimEvebnt>();
 
         EngineHost.Log.Clear();
@@ -114,7 +109,7 @@ public class SceneScriptsTests
     {
         var message = new GameObject("Message").AddComponent<UITutorialMessage>();
         var text = new GameObject("Text").AddComponent<Text>();
-        Fill(message, "_descriptionTextMessage", text);
+        Serialized.Set(message, "_descriptionTextMessage", text);
         message.SetDescription("Hoist the sails");
         Assert.Equal("Hoist the sails", text.text);
 

@@ -38,26 +38,18 @@ public class StartTests : IClassFixture<ServerFixture>
         var windowObject = new GameObject("TutorialWindow");
         windowObject.SetActive(false);
         var window = windowObject.AddComponent<TutorialWindow>();
-        Fill(window, "_descriptionTextMessage", new GameObject("Text").AddComponent<Text>());
-        Fill(window, "_dialog", new GameObject("Dialog").transform);
-        Fill(window, "_mentorLeft", new GameObject("MentorLeft"));
-        Fill(window, "_mentorRight", new GameObject("MentorRight"));
-        Fill(window, "_arrow", new GameObject("Arrow").transform);
+        Serialized.Set(window, "_descriptionTextMessage", new GameObject("Text").AddComponent<Text>());
+        Serialized.Set(window, "_dialog", new GameObject("Dialog").transform);
+        Serialized.Set(window, "_mentorLeft", new GameObject("MentorLeft"));
+        Serialized.Set(window, "_mentorRight", new GameObject("MentorRight"));
+        Serialized.Set(window, "_arrow", new GameObject("Arrow").transform);
         ui.TutorialWindow = window;
         var boot = new GameObject("Bootstrapper");
         boot.SetActive(false);
-        Fill(boot.AddComponent<Bootstrapper>(), "_uiRoot", ui);
+        Serialized.Set(boot.AddComponent<Bootstrapper>(), "_uiRoot", ui);
         boot.SetActive(true);
         Assert.True(EngineHost.RunUntil(() => App.TutorialHandler != null && App.TutorialHandler.IsActive));
         return window;
-    }
-
-    private static void Fill(object target, string field, object value)
-    {
-        var type = target.GetType();
-        while (type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic) == null)
-            type = type.BaseType;
-        type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
     }
 
     [Theory]

@@ -36,18 +36,10 @@ public class StoreTests : IClassFixture<ServerFixture>, IDisposable
         ui.Bank = new GameObject("Bank");
         var boot = new GameObject("Bootstrapper");
         boot.SetActive(false);
-        Set(boot.AddComponent<Bootstrapper>(), "_uiRoot", ui);
+        Serialized.Set(boot.AddComponent<Bootstrapper>(), "_uiRoot", ui);
         boot.SetActive(true);
         Assert.True(EngineHost.RunUntil(() => App.Purchaser.Premiums.Count == 2));
         return ui;
-    }
-
-    private static void Set(object target, string field, object value)
-    {
-        var type = target.GetType();
-        while (type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic) == null)
-            type = type.BaseType;
-        type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
     }
 
     private static T Add<T>(string name) where T : Component
@@ -61,8 +53,8 @@ public class StoreTests : IClassFixture<ServerFixture>, IDisposable
         go.SetActive(false);
         var buy = go.AddComponent<UIExternalBuyObject>();
         button = Add<Button>("Button");
-        Set(buy, "_buyBtn", button);
-        Set(buy, "_codeName", codeName);
+        Serialized.Set(buy, "_buyBtn", button);
+        Serialized.Set(buy, "_codeName", codeName);
         go.SetActive(true);
         EngineHost.Step();
         return go;

@@ -39,11 +39,11 @@ public class TutorialTests : IDisposable
         var dialog = Child("Dialog");
         _text = dialog.gameObject.AddComponent<Text>();
         _arrow = Child("Arrow");
-        Set(_window, "_dialog", dialog);
-        Set(_window, "_descriptionTextMessage", _text);
-        Set(_window, "_mentorLeft", Child("MentorLeft").gameObject);
-        Set(_window, "_mentorRight", Child("MentorRight").gameObject);
-        Set(_window, "_arrow", _arrow);
+        Serialized.Set(_window, "_dialog", dialog);
+        Serialized.Set(_window, "_descriptionTextMessage", _text);
+        Serialized.Set(_window, "_mentorLeft", Child("MentorLeft").gameObject);
+        Serialized.Set(_window, "_mentorRight", Child("MentorRight").gameObject);
+        Serialized.Set(_window, "_arrow", _arrow);
         _window.gameObject.SetActive(false);
         App.UI.TutorialWindow = _window;
 
@@ -65,16 +65,6 @@ public class TutorialTests : IDisposable
         var child = new GameObject(name, typeof(RectTransform)).transform;
         child.SetParent(_window.transform);
         return child;
-    }
-
-    private static void Set(object target, string field, object value)
-    {
-        var type = target.GetType();
-        while (type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic) == null)
-        {
-            type = type.BaseType;
-        }
-        type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
     }
 
     private Button Bind(UIEnums e, int id = 0)
