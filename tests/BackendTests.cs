@@ -135,12 +135,10 @@ public class BackendTests : IClassFixture<ServerFixture>, IDisposable
     public void Api_ReadsTopsProfilesServersStatusBattleTokensAndCollections()
     {
         var api = GuestApi(out _);
-        var tops = new Tops(api);
         TopState top = null;
-        tops.Load("experience", t => top = t);
+        api.GetTop("experience", t => top = t);
         Pump(() => top != null);
         Assert.InRange(top.Place, 1, _server.Store.Accounts.Count);
-        Assert.Same(top, tops.Get("experience"));
 
         ProfileResponse profile = null;
         api.ViewProfile(top.Items[0].ProfileToken, p => profile = p);

@@ -377,6 +377,7 @@ public class EconomyTests
     {
         var prices = new PriceFactory();
         prices.Register<MoneyPrice>("money");
+        prices.Register<DefaultPrice>("default");
         var price = prices.Make("money", new Dictionary<string, object> { { "type", "money" }, { "kind", "gold" }, { "value", 3 } });
         var rewards = new RewardFactory();
         rewards.Register<MoneyReward>("money");
@@ -387,7 +388,9 @@ public class EconomyTests
         Assert.True(reward.Award(player).Success);
         Assert.Equal(6, player.Read<int>("money/gold"));
         Assert.IsType<DefaultPrice>(prices.Build(null));
-        Assert.True(((Condition)new ConditionFactory().Build(new Dictionary<string, object> { { "type", "x" } })).Check(player));
+        var conditions = new ConditionFactory();
+        conditions.Register<Condition>("default");
+        Assert.True(((Condition)conditions.Build(new Dictionary<string, object> { { "type", "x" } })).Check(player));
     }
 
     // Slips

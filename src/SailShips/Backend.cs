@@ -34,7 +34,7 @@ namespace SailShips
             _auth = new UniversalAuthController(server, _cache, connection);
             _api = new ApiController(server, connection, _auth);
             _staticData = new CommonData();
-            PlayerData = new PlayerData(_api, _auth, _staticData, new Tops(_api));
+            PlayerData = new PlayerData(_api, _auth, _staticData, new Tops());
         }
 
         public void Start(Action onReady, Action<string> onError)

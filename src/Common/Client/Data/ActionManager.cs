@@ -1,13 +1,9 @@
-using System;
-using System.Collections.Generic;
 using Common.Client.Controllers;
-using Common.Client.IO;
-using Common.Models.Results;
 
 namespace Common.Client.Data
 {
     /// <summary>
-    /// Sends player actions (POST api/player/action) by name and parameters.
+    /// The player's actions; they are sent through ApiController.PostAction (POST api/player/action).
     /// </summary>
     public class ActionManager
     {
@@ -16,16 +12,6 @@ namespace Common.Client.Data
         public ActionManager(ApiController api)
         {
             _api = api;
-        }
-
-        public void Post(string action, Dictionary<string, object> parameters, Action<TransactionResult> onResult)
-        {
-            _api.PostAction(new ActionRequest { Action = action, Params = parameters }, onResult);
-        }
-
-        public ITransactionResult PostSync(string action, Dictionary<string, object> parameters)
-        {
-            return _api.PostActionSync(new ActionRequest { Action = action, Params = parameters });
         }
     }
 }

@@ -7,18 +7,16 @@ using Common.Models.Results;
 namespace Common.Client.Data
 {
     /// <summary>
-    /// Runs commands and actions on the server and applies their results to the local player.
+    /// Runs commands on the server and applies their results to the local player.
     /// </summary>
     public class CommandManager
     {
         private readonly ApiController _api;
-        private readonly ActionManager _actions;
         private readonly Action<TransactionResult> _apply;
 
         public CommandManager(ApiController api, ActionManager actions, Action<TransactionResult> apply)
         {
             _api = api;
-            _actions = actions;
             _apply = apply;
         }
 
@@ -30,11 +28,6 @@ namespace Common.Client.Data
             var request = new CommandRequest { Command = command, Params = parameters };
             _api.PostCommand(request, result => Apply(result, onResult),
                 error => onResult?.Invoke(new TransactionResult(false, error)));
-        }
-
-        public void Act(string action, Dictionary<string, object> parameters = null, Action<TransactionResult> onResult = null)
-        {
-            _actions.Post(action, parameters, result => Apply(result, onResult));
         }
 
         private void Apply(TransactionResult result, Action<TransactionResult> onResult)

@@ -7,9 +7,6 @@ namespace Common.Models.Factory
 	/// </summary>
 	public class ConditionFactory : Factory<ICondition>
 	{
-		public ConditionFactory ()
-		{
-			Register<Condition.Condition> ("default");
-		}
+		public ConditionFactory () {}
 	}
 }

@@ -4,9 +4,6 @@ namespace Common.Models.Factory
 {
 	public class PriceFactory : Factory<IPrice>
 	{
-		public PriceFactory ()
-		{
-			Register<DefaultPrice> ("default");
-		}
+		public PriceFactory () {}
 	}
 }
