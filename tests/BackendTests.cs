@@ -20,6 +20,7 @@ public class BackendTests : IClassFixture<ServerFixture>, IDisposable
     private readonly ServerFixture _server;
     private readonly PrefsCache _cache = new PrefsCache();
     private readonly RecordingConnection _http = new RecordingConnection();
+    private int _completions;
 
     public BackendTests(ServerFixture server)
     {
@@ -270,6 +271,7 @@ public class BackendTests : IClassFixture<ServerFixture>, IDisposable
     public void LoadAll_ServesUnchangedCollectionsFromTheCache(string changed, int downloads, string url)
     {
         Load(new CommonData(), new List<string>());
+        _cache.Set("ships/2", "{\"id\":2,\"name\":\"Cached\"}");
         if (changed != null)
         {
             var versions = JObject.Parse(_cache.Get("version"));
@@ -281,7 +283,14 @@ public class BackendTests : IClassFixture<ServerFixture>, IDisposable
         var handbook = new CommonData();
         var names = new List<string>();
         Assert.Equal(downloads, Load(handbook, names));
-        Assert.Equal(14, names.Distinct().Count());
+        for (int i = 0; i < 20; i++)
+        {
+            Thread.Sleep(5);
+            EngineHost.RunFrames(1);
+        }
+        Assert.Equal(14, names.Count);
+        Assert.Equal(1, _completions);
+        Assert.Equal(changed == "ships/2" ? "Frigate" : "Cached", handbook.Read<WarshipData>("ships/2").Name);
         Assert.Equal(new[] { "api/versions", url }.Where(u => u != null), _http.Urls.Select(u => u.Substring(_server.Url.Length)));
         Assert.Equal("Archipelago", handbook.Read<MapData>("maps/1").Name);
         Assert.NotEqual(1, (int)JObject.Parse(_cache.Get("version"))[changed ?? "maps"]);
@@ -410,10 +419,10 @@ public class BackendTests : IClassFixture<ServerFixture>, IDisposable
     private int Load(CommonData handbook, List<string> names)
     {
         var count = -1;
-        var ended = false;
+        _completions = 0;
         Api(new SimpleAuthController(_server.Url, _cache, _http)).LoadAll(_cache, c => count = c,
-            (name, data) => { names.Add(name); handbook.Add(name, data); }, () => ended = true, e => Assert.Fail(e));
-        Pump(() => ended && names.Distinct().Count() == 14);
+            (name, data) => { names.Add(name); handbook.Add(name, data); }, () => _completions++, e => Assert.Fail(e));
+        Pump(() => _completions > 0 && names.Distinct().Count() == 14);
         return count;
     }
 

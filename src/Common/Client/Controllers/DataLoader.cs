@@ -187,6 +187,7 @@ namespace Common.Client.Controllers
                 {
                     Action<string,string> onLoadShip = (id,data) =>
                     {
+                        if (!collections.Contains("ships/"+id)) return;
                         OnLoad("ships/"+id, data, onLoad, onEnd);    
                     };
                     LoadShipsNew(onLoadShip, _error);
@@ -224,9 +225,6 @@ namespace Common.Client.Controllers
                             }).ObserveOnMainThread()
                             .Subscribe((x) =>
                             {
-                                // Each ship counts as one finished collection, so completion
-                                // relies on the server returning as many ships as there are ship
-                                // version keys.
                                 sucessCallback(x.Keys.First(), x.Values.First());
                             });
                         }
