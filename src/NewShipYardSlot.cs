@@ -108,17 +108,20 @@ public class NewShipYardSlot : MonoBehaviour
 
         isTryingFrame = false;
 
+        // Any earlier countdown is stopped first so that re-initialising the slot never leaves
+        // an old coroutine writing to the same texts or resyncing the yard.
+        if (crt != null) { StopCoroutine(crt); crt = null; }
+
+        lvlCap.gameObject.SetActive(neededLvl > yard.GetCurrentShipyardLevel());
+
         if (isEmpty)
         {            
             this.isActive = isActive;
             state = State.isEmpty;
 
-            // The level caption is only ever switched on here, never off, so a reused slot keeps
-            // it until something else hides it.
             if (neededLvl > yard.GetCurrentShipyardLevel())
             {
                 var textCap = Boot.Localization.Get("shipyard_level_needed");
-                lvlCap.gameObject.SetActive(true);
                 lvlCap.text = textCap.Replace("{0}", neededLvl.ToString());
             }            
 
@@ -232,10 +235,6 @@ public class NewShipYardSlot : MonoBehaviour
 
         if (state == State.InProgress)
         {
-            // Any earlier countdown is stopped first so that re-initialising the slot never leaves
-            // two coroutines writing to the same texts.
-            if (crt != null) { StopCoroutine(crt); crt = null; }
-
             // With no estimate, no countdown runs and the time text keeps whatever it last showed.
             if (eTime == null) { return; }
                         
@@ -252,7 +251,7 @@ public class NewShipYardSlot : MonoBehaviour
         
         while (true)
         {
-            if (eTime != null && eTime.Value.TotalSeconds >= 0)
+            if (eTime != null && eTime.Value.TotalSeconds > 0)
             {
                 // The second is subtracted before it is displayed, so the first tick shows one
                 // second less than the server estimate.

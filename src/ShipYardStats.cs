@@ -40,7 +40,7 @@ public class ShipYardStats : MonoBehaviour
         var ship = new UIShipInfo();
         ship.SetShipForUI(shipId);
         shipName.text = ship.nameOfShip;
-        info.text = ship.info;
+        info.text = Boot.Localization.Get(ship.info);
         rank.text = Utils.GetRankText(ship.rank);
         health.text = ship.health.ToString();
         speed.text = ship.speed.ToString("0.#", System.Globalization.CultureInfo.InvariantCulture);

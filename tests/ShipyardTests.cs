@@ -100,6 +100,7 @@ public class ShipyardTests : IClassFixture<ServerFixture>, IDisposable
         ShipyardEndpoints.Clock = () => DateTime.UtcNow.AddMinutes(11);
         EngineHost.RunFrames(301, 1f);
         Assert.True(EngineHost.RunUntil(() => Shown(_queue[0]) == "take"));
+        Assert.Equal("00:00:00", Text(_queue[0], "progressTime"));
     }
 
     [Fact]
@@ -113,6 +114,8 @@ public class ShipyardTests : IClassFixture<ServerFixture>, IDisposable
 
         Press(_queue[0], "progress");
         Assert.Equal("take", Shown(_queue[0]));
+        var time = Text(_queue[0], "progressTime");
+        Assert.False(EngineHost.RunUntil(() => _yard.blockAllUI || Text(_queue[0], "progressTime") != time, 1900, 1f));
         Assert.Equal(5, (int)Player()["money"]["gold"]);
         Assert.Equal(5, App.Backend.PlayerData.Read<int>("money/gold"));
 
@@ -152,8 +155,8 @@ public class ShipyardTests : IClassFixture<ServerFixture>, IDisposable
         Assert.Equal(2, _yard.GetCurrentShipyardLevel());
         Assert.Equal("2", Text(_lvlUp, "lvlNumber"));
         Assert.Equal(new[] { true, true, false }, _items.Select(x => x.gameObject.activeSelf));
-        Assert.StartsWith("set", Shown(_builds[2]));
-        Assert.Contains("patternImage", Shown(_queue[2]));
+        Assert.Equal("set", Shown(_builds[2]));
+        Assert.Equal("corners patternImage", Shown(_queue[2]));
     }
 
     [Fact]
@@ -174,6 +177,7 @@ public class ShipyardTests : IClassFixture<ServerFixture>, IDisposable
     {
         Press(_builds[1], "info");
         Assert.Equal("Sloop", Text(App.UI.ShipYardStats, "shipName"));
+        Assert.Equal("A small, quick ship for scouting and raids.", Text(App.UI.ShipYardStats, "info"));
         Assert.Equal("0", Get<Image>(App.UI.ShipYardStats, "preview").sprite.name);
 
         Press(_queue[0], "background");
