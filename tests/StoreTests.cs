@@ -1,5 +1,6 @@
 using System.Reflection;
 using Common.Models.Results;
+using Newtonsoft.Json.Linq;
 using SailShips;
 using UnityEngine;
 using UnityEngine.Advertisements;
@@ -70,6 +71,11 @@ public class StoreTests : IClassFixture<ServerFixture>, IDisposable
         return App.Backend.PlayerData.Read<Premium>("premium").End;
     }
 
+    private JObject ServerPlayer()
+    {
+        return _server.Store.Find(a => a.Id == App.Backend.PlayerData.Player.Id).Player;
+    }
+
     private static int Count(string analyticsEvent)
     {
         return AnalyticsHost.Events.Count(e => e.Name == analyticsEvent);
@@ -113,7 +119,9 @@ public class StoreTests : IClassFixture<ServerFixture>, IDisposable
         popup.buy30DaysPremium.onClick.Invoke();
         Assert.True(EngineHost.RunUntil(() => Count("premium_add") == 1, 10));
         Assert.Equal(720, AnalyticsHost.Events.Single(e => e.Name == "premium_add").Data["hours"]);
+        Assert.True(EngineHost.RunUntil(() => PremiumEnd() > DateTime.UtcNow.AddDays(29.9)));
         Assert.InRange((PremiumEnd() - DateTime.UtcNow).TotalDays, 29.9, 30);
+        Assert.Equal(PremiumEnd(), (DateTime)ServerPlayer()["premium"]["end"]);
     }
 
     [Fact]
@@ -128,14 +136,20 @@ public class StoreTests : IClassFixture<ServerFixture>, IDisposable
         gold.onClick.Invoke();
         EngineHost.RunFrames(3);
         Assert.Equal(before, Gold());
+        Assert.Equal(before, (int)ServerPlayer()["money"]["gold"]);
         Assert.Contains(EngineHost.Log, line => line.Contains("PaymentDeclined"));
 
         StoreHost.PayPurchases = true;
         gold.onClick.Invoke();
-        Assert.True(EngineHost.RunUntil(() => Gold() == before + 100, 10));
+        Assert.True(EngineHost.RunUntil(() => Gold() == before + 100));
+        TransactionResult result = null;
+        App.Backend.RewardFreeGold(r => result = r);
+        Assert.True(EngineHost.RunUntil(() => result != null));
+        Assert.Equal(before + 105, Gold());
+        Assert.Equal(before + 105, (int)ServerPlayer()["money"]["gold"]);
         premium.onClick.Invoke();
-        Assert.True(EngineHost.RunUntil(() => PremiumEnd() > DateTime.UtcNow.AddDays(9.9), 10));
-        Assert.Equal(before + 100, Gold());
+        Assert.True(EngineHost.RunUntil(() => PremiumEnd() > DateTime.UtcNow.AddDays(9.9)));
+        Assert.Equal(before + 105, Gold());
     }
 
     [Fact]

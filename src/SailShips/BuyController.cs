@@ -1,9 +1,10 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace SailShips
 {
 	/// <summary>
-	/// Buys shop items for real money and gives the player what a paid purchase bought.
+	/// Buys shop items for real money and has the server give the player what a paid purchase bought.
 	/// </summary>
 	public class BuyController
 	{
@@ -22,11 +23,13 @@ namespace SailShips
 
 		private void Give(ProductData product)
 		{
-			var result = product.item.Reward.Award(App.Backend.PlayerData);
-			if (result.Success)
-				Debug.Log("BuyController: gave " + product.id);
-			else
-				Debug.LogError("BuyController: could not give " + product.id + ": " + result.Message);
+			App.Backend.PlayerData.Commands.Send("purchase", new Dictionary<string, object> { { "product", product.id } }, result =>
+			{
+				if (result.Success)
+					Debug.Log("BuyController: gave " + product.id);
+				else
+					Debug.LogError("BuyController: could not give " + product.id + ": " + result.Message);
+			});
 		}
 	}
 }

@@ -51,10 +51,18 @@ public static class PlayerEndpoints
             if (account == null)
                 return Reply.Unauthorized();
             var body = await Reply.Body(request);
-            if ((string)body["command"] != "free_gold")
-                return Reply.Fail(400, "Unknown command " + body["command"]);
             lock (account.Player)
-                return FreeGold(account.Player, collections);
+            {
+                switch ((string)body["command"])
+                {
+                    case "free_gold":
+                        return FreeGold(account.Player, collections);
+                    case "purchase":
+                        return Purchase(account.Player, collections, (string)body["params"]?["product"]);
+                    default:
+                        return Reply.Fail(400, "Unknown command " + body["command"]);
+                }
+            }
         });
 
         app.MapPost("/api/player/adv", (HttpRequest request) =>
@@ -158,6 +166,19 @@ public static class PlayerEndpoints
         return Reply.Success(result);
     }
 
+    /// <summary>
+    /// Gives the reward of the shop item (data/shop.json) that the store was paid for.
+    /// </summary>
+    private static IResult Purchase(JObject player, StaticCollections collections, string product)
+    {
+        var item = product == null ? null : collections.Get("shop")[product];
+        if (item == null)
+            return Reply.Fail(404, "No such shop item");
+        var result = new JObject();
+        Award(player, item["reward"], result);
+        return Reply.Success(result);
+    }
+
     private static (string Path, long Period, int Value) FreeGoldCounter(JObject player, StaticCollections collections)
     {
         var data = collections.Get("awards")["freeGold"]["counters"]["perDay"];
@@ -169,7 +190,7 @@ public static class PlayerEndpoints
     }
 
     /// <summary>
-    /// Gives a reward of the game's data ("money", or "and" over "rewards"), adding each changed path to result.
+    /// Gives a reward of the game's data ("money", "premium" minutes, or "and" over "rewards"), adding each changed path to result.
     /// </summary>
     private static void Award(JObject player, JToken reward, JObject result)
     {
@@ -180,6 +201,12 @@ public static class PlayerEndpoints
                 var money = ((int?)JsonPath.Get(player, path) ?? 0) + (int)reward["value"];
                 JsonPath.Set(player, path, money);
                 result[path] = money;
+                break;
+            case "premium":
+                var end = (DateTime?)JsonPath.Get(player, "premium/end") ?? DateTime.UtcNow;
+                end = (end > DateTime.UtcNow ? end : DateTime.UtcNow).AddMinutes((int)reward["value"]);
+                player["premium"] = new JObject { ["end"] = end };
+                result["premium"] = player["premium"].DeepClone();
                 break;
             case "and":
                 foreach (var child in reward["rewards"])
