@@ -23,7 +23,7 @@ public class StartTests : IClassFixture<ServerFixture>
         _server = server;
     }
 
-    private TutorialWindow Boot(string savedLogin = null, int savedStep = 0)
+    internal static TutorialWindow Boot(string server, string savedLogin = null, int savedStep = 0)
     {
         EngineHost.Reset();
         PlayerPrefs.DeleteAll();
@@ -33,7 +33,7 @@ public class StartTests : IClassFixture<ServerFixture>
             PlayerPrefs.SetString("TUTORIAL_PROGRESS", "{\"current\":" + savedStep + ",\"passed\":[]}");
         PlayerPrefs.Save();
         App.TutorialHandler = null;
-        Environment.SetEnvironmentVariable("BACKEND_SERVER", _server.Url);
+        Environment.SetEnvironmentVariable("BACKEND_SERVER", server);
         var ui = new GameObject("UIRoot").AddComponent<UIRoot>();
         var windowObject = new GameObject("TutorialWindow");
         windowObject.SetActive(false);
@@ -48,7 +48,7 @@ public class StartTests : IClassFixture<ServerFixture>
         boot.SetActive(false);
         Serialized.Set(boot.AddComponent<Bootstrapper>(), "_uiRoot", ui);
         boot.SetActive(true);
-        Assert.True(EngineHost.RunUntil(() => App.TutorialHandler != null && App.TutorialHandler.IsActive));
+        Assert.True(EngineHost.RunUntil(() => App.TutorialHandler != null));
         return window;
     }
 
@@ -56,16 +56,17 @@ public class StartTests : IClassFixture<ServerFixture>
     [InlineData(null, 0, TutorialEnums.step_1)]
     [InlineData("refused-by-the-server", 0, TutorialEnums.step_1)]
     [InlineData(null, 24, TutorialEnums.step_21)]
+    [InlineData(null, 77, TutorialEnums.Finished)]
     public void Start_LogsInAsGuestLoadsDataSetsPlayerAndShowsTutorialWhereItWasLeft(string savedLogin, int savedStep, TutorialEnums shown)
     {
-        var window = Boot(savedLogin, savedStep);
+        var window = Boot(_server.Url, savedLogin, savedStep);
 
         Assert.Same(window, App.UI.TutorialWindow);
         Assert.False(string.IsNullOrEmpty(App.Backend.PlayerData.Player.Id));
         Assert.NotNull(App.Backend.Awards.FreeGold.Reward);
         Assert.True(App.Backend.GetDispersion(CannonballType.Normal) > 0);
         Assert.Equal(shown, App.TutorialProgress.CurrentStep);
-        Assert.True(EngineHost.RunUntil(() => window.gameObject.activeSelf));
+        Assert.Equal(shown != TutorialEnums.Finished, EngineHost.RunUntil(() => window.gameObject.activeSelf));
         Assert.Equal(savedStep == 24, App.Net.Battle != null);
         Assert.Equal(App.DeviceID, PlayerPrefs.GetString("device_id", ""));
     }
@@ -86,7 +87,7 @@ public class StartTests : IClassFixture<ServerFixture>
     [Fact]
     public void GoToBattle_FeedsPhotonEventsToTheBattleAndStoresTheResult()
     {
-        Boot();
+        Boot(_server.Url);
         var me = EnterBattle();
         Assert.Equal(2, App.Match.OverridedMode);
         Assert.True(App.PlayersHolder.AreEnemies(me, 2));
@@ -105,7 +106,7 @@ public class StartTests : IClassFixture<ServerFixture>
     [Fact]
     public void Battle_SendsPingBucketsToAnalyticsEvery10SecondsAtTheFinish()
     {
-        Boot();
+        Boot(_server.Url);
         PhotonHost.Ping = 40;
         var me = EnterBattle();
         PhotonHost.Ping = 120;
@@ -126,7 +127,7 @@ public class StartTests : IClassFixture<ServerFixture>
     [Fact]
     public void Battle_AddsThePlayersShotsAndHitsToTheSavedAccuracy()
     {
-        Boot();
+        Boot(_server.Url);
         var me = EnterBattle();
         Assert.True(App.Net.Battle.Actions.Shoot(me, Broadside.Left, CannonballType.Normal));
         Assert.True(App.Net.Battle.Actions.Shoot(me, Broadside.Right, CannonballType.Normal));
@@ -158,7 +159,7 @@ public class StartTests : IClassFixture<ServerFixture>
         Assert.Equal(0.98, new PlayerAccuracy().Accuracy, 6);
     }
 
-    private static void Deliver(BattleEvent ev)
+    internal static void Deliver(BattleEvent ev)
     {
         PhotonHost.DeliverEvent((byte) GameplayOperations.Event, ev.Serialize());
     }

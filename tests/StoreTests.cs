@@ -44,10 +44,27 @@ public class StoreTests : IClassFixture<ServerFixture>, IDisposable
 
     private static T Add<T>(string name) where T : Component
     {
-        return new GameObject(name).AddComponent<T>();
+        return new GameObject(name, typeof(RectTransform)).AddComponent<T>();
     }
 
-    private static GameObject BuyButton(string codeName, out Button button)
+    internal static UIPopUpPremium PremiumPopup()
+    {
+        var go = new GameObject("PopUpPremium");
+        go.SetActive(false);
+        var popup = go.AddComponent<UIPopUpPremium>();
+        popup.buy10DaysPremium = Add<Tapper>("Buy10");
+        popup.buy30DaysPremium = Add<Tapper>("Buy30");
+        popup.backButton = Add<Button>("Back");
+        popup.closeButton = Add<Button>("Close");
+        popup._10DaysTxt = Add<Text>("10");
+        popup._30DaysTxt = Add<Text>("30");
+        popup.percentsSilverAndExp = Add<Text>("Percents");
+        popup.buy10DaysPremiumTxt = Add<Text>("Price10");
+        popup.buy30DaysPremiumTxt = Add<Text>("Price30");
+        return popup;
+    }
+
+    internal static GameObject BuyButton(string codeName, out Button button)
     {
         var go = new GameObject("Buy " + codeName);
         go.SetActive(false);
@@ -79,18 +96,8 @@ public class StoreTests : IClassFixture<ServerFixture>, IDisposable
     public void PremiumPopup_ShowsShopPricesAndReportsOnlyAPaidPurchase()
     {
         Boot();
-        var go = new GameObject("PopUpPremium");
-        go.SetActive(false);
-        var popup = go.AddComponent<UIPopUpPremium>();
-        popup.buy10DaysPremium = Add<Tapper>("Buy10");
-        popup.buy30DaysPremium = Add<Tapper>("Buy30");
-        popup.backButton = Add<Button>("Back");
-        popup.closeButton = Add<Button>("Close");
-        popup._10DaysTxt = Add<Text>("10");
-        popup._30DaysTxt = Add<Text>("30");
-        popup.percentsSilverAndExp = Add<Text>("Percents");
-        popup.buy10DaysPremiumTxt = Add<Text>("Price10");
-        popup.buy30DaysPremiumTxt = Add<Text>("Price30");
+        var popup = PremiumPopup();
+        var go = popup.gameObject;
 
         popup.Show();
         Assert.Equal("+100% silver and +100% experience in every battle", popup.percentsSilverAndExp.text);

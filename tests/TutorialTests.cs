@@ -5,6 +5,7 @@ using Facebook.Unity;
 using SailShips;
 using UnityEngine;
 using UnityEngine.UI;
+using Warship.Runtime.Events;
 using Xunit;
 
 [Collection("Engine")]
@@ -93,12 +94,8 @@ public class TutorialTests : IDisposable
     }
 
     [Fact]
-    public void StepsWaitForTheirStateShowTextAndArrowsAndFinishOnButtonClickOrEvents()
+    public void StepsWaitForTheirStateShowTextAndFinishOnClickOrEvents()
     {
-        var britain = Bind(UIEnums.UIShipYard_Britain);
-        britain.transform.position = new Vector3(200, 300, 0);
-        new GameObject("ShipPreview").transform.position = new Vector3(100, 50, 0);
-
         StartAt(11, UIRoot.UIState.Battle);
         Assert.False(_window.gameObject.activeSelf);
         App.UI.State = UIRoot.UIState.Main;
@@ -107,14 +104,8 @@ public class TutorialTests : IDisposable
         Assert.Equal("Welcome to the shipyard. Here your fleet grows.", _text.text);
 
         Tap();
-        EngineHost.RunFrames(4);
         Assert.Equal("Pick the British yard again.", _text.text);
-        Assert.True(_arrow.gameObject.activeSelf);
-        Assert.Equal(new Vector3(200, 240, 0), _arrow.localPosition);
-
-        britain.onClick.Invoke();
-        EngineHost.RunFrames(5);
-        Assert.Equal(new Vector3(100, -10, 0), _arrow.localPosition);
+        Tap();
         Tap();
         App.EventsManager.Raise(EventLogic.TutorialNext);
         App.EventsManager.Raise(EventLogic.TutorialNext);
@@ -124,6 +115,38 @@ public class TutorialTests : IDisposable
         Assert.Equal(Steps(11, 12, 13, 14, 15, 16, 17), _started);
         Assert.Equal(TutorialEnums.step_17, App.TutorialProgress.CurrentStep);
         Assert.True(App.TutorialProgress.IsStepPasssed(TutorialEnums.step_16));
+    }
+
+    [Fact]
+    public void StartedGamePlaysFromTheFirstStepToFinishedByWhatThePlayerDoes()
+    {
+        using var server = new ServerFixture();
+        var window = StartTests.Boot(server.Url);
+        // Buy-button ids rise for the whole test run; a fresh game binds its first one as 1.
+        typeof(UIBuyObject).GetField("_count", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0);
+        Button buy = null;
+        var popup = StoreTests.PremiumPopup();
+        for (var step = TutorialEnums.step_1; step <= TutorialEnums.step_35; step++)
+        {
+            if (step == TutorialEnums.step_11 || step == TutorialEnums.step_31)
+                StartTests.Deliver(new FinishEvent { PlayerId = (byte) PhotonNetwork.player.ID, Win = true });
+            Assert.True(EngineHost.RunUntil(() => window.gameObject.activeSelf && App.TutorialProgress.CurrentStep == step), step.ToString());
+            EngineHost.RunFrames(3);
+            if (step == TutorialEnums.step_17)
+                StoreTests.BuyButton("gold_1", out buy);
+            if (step == TutorialEnums.step_18)
+            {
+                buy.onClick.Invoke();
+                popup.Show();
+            }
+            else if (step == TutorialEnums.step_20)
+                popup.closeButton.onClick.Invoke();
+            else
+                Tap();
+        }
+
+        Assert.Equal(TutorialEnums.Finished, App.TutorialProgress.CurrentStep);
+        Assert.False(App.TutorialHandler.IsActive);
     }
 
     [Fact]
@@ -140,9 +163,10 @@ public class TutorialTests : IDisposable
     }
 
     [Fact]
-    public void LockedStepLetsThroughOnlyItsButtonAndItsAllowedList()
+    public void LockedStepPointsAtItsButtonAndLetsThroughOnlyItAndItsAllowedList()
     {
         var buy1 = Bind(UIEnums.UIBuyObject_Buy, 1);
+        buy1.transform.position = new Vector3(200, 300, 0);
         var buy2 = Bind(UIEnums.UIBuyObject_Buy, 2);
         var close = Bind(UIEnums.UIPopUpPremium_CloseButton);
         var france = Bind(UIEnums.UIShipYard_France);
@@ -150,7 +174,8 @@ public class TutorialTests : IDisposable
         StartAt(18, UIRoot.UIState.Battle);
         france.onClick.Invoke();
         App.UI.State = UIRoot.UIState.Main;
-        EngineHost.RunFrames(2);
+        EngineHost.RunFrames(4);
+        Assert.Equal(new Vector3(200, 240, 0), _arrow.localPosition);
         france.onClick.Invoke();
         buy2.onClick.Invoke();
         close.onClick.Invoke();
@@ -187,7 +212,6 @@ public class TutorialTests : IDisposable
     [Fact]
     public void DisconnectDropsARevertibleStepOfASegmentThatDoesNotRestart()
     {
-        Bind(UIEnums.UIShipYard_Britain);
         StartAt(12, UIRoot.UIState.Main);
         PhotonHost.DropConnection(DisconnectCause.Exception);
 

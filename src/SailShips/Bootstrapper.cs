@@ -57,7 +57,9 @@ namespace SailShips
                 return;
             if (current == TutorialEnums.Undefined)
                 current = TutorialEnums.step_1;
-            handler.Start((int) handler.GetSegmentStartingStep(current));
+            if (Resources.Load<TutorialConfig>("configs/tutorial_config").GetSegmentByStep((int) current) != null)
+                current = handler.GetSegmentStartingStep(current);
+            handler.Start((int) current);
             if (handler.IsActive && handler.StartBattle)
                 App.GoToBattle(handler.Mode);
         }
