@@ -300,6 +300,8 @@ ships:{'1':{battles:" + battles + ",flag:'red',skin:'plain',flags:['red'],skins:
             Assert.True(actions.Shoot(0, Broadside.Right, CannonballType.Normal));
             Assert.False(actions.Shoot(0, Broadside.Right, CannonballType.Chain));
             Assert.False(actions.Shoot(0, Broadside.Back, CannonballType.Normal));
+            Assert.False(actions.Shoot(0, Broadside.Right, CannonballType.Bomb));
+            Assert.Equal(1, ((ActorEntity)a).Ammo.Bomb);
             Assert.True(actions.Shoot(0, Broadside.Left, CannonballType.Bomb));
             Assert.Equal(0, ((ActorEntity)a).Ammo.Bomb);
             Assert.False(actions.Shoot(0, Broadside.Left, CannonballType.Bomb));

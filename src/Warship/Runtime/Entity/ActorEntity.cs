@@ -26,11 +26,10 @@ namespace Warship.Runtime.Entity
         {
             if (ammo == CannonballType.Bomb)
             {
-                // A bomb is spent before the broadside reload check, so a shot refused for reload
-                // still costs one bomb.
-                if (Ammo.Bomb <= 0)
+                if (Ammo.Bomb <= 0 || !_guns.AddShoot(broadside, ammo, now, ttl))
                     return false;
                 Ammo.Bomb--;
+                return true;
             }
             return _guns.AddShoot(broadside, ammo, now, ttl);
         }
