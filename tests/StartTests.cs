@@ -11,6 +11,7 @@ using Warship.Runtime;
 using Warship.Runtime.Entity.Plain;
 using Warship.Runtime.Events;
 using Warship.Runtime.Events.Start;
+using Warship.Runtime.Operations;
 using Xunit;
 
 [Collection("Engine")]
@@ -61,7 +62,7 @@ public class StartTests : IClassFixture<ServerFixture>
         var window = Boot(savedLogin, savedStep);
 
         Assert.Same(window, App.UI.TutorialWindow);
-        Assert.False(string.IsNullOrEmpty(App.Backend.PlayerData.Player.Id));
+        Assert.StartsWith(App.Backend.PlayerData.Player.Id + ".", App.Backend.BattleToken);
         Assert.NotNull(App.Backend.Awards.FreeGold.Reward);
         Assert.True(App.Backend.GetDispersion(CannonballType.Normal) > 0);
         Assert.Equal(shown, App.TutorialProgress.CurrentStep);
@@ -90,8 +91,11 @@ public class StartTests : IClassFixture<ServerFixture>
         var me = EnterBattle();
         Assert.Equal(2, App.Match.OverridedMode);
         Assert.True(App.PlayersHolder.AreEnemies(me, 2));
+        var entered = new EnteredOperation();
+        entered.Deserialize((byte[]) Assert.Single(PhotonHost.Sent, s => s.Code == (byte) OperationCode.Enter).Content);
+        Assert.Equal((me, App.Backend.BattleToken), (entered.PlayerId, entered.BattleToken));
         App.Net.Dispatcher.Shoot(me, Broadside.Left, CannonballType.Normal);
-        Assert.True(PhotonHost.Sent[0].Reliable);
+        Assert.True(PhotonHost.Sent[1].Reliable);
         var dst = new Vector3(100, 0, 0);
         Assert.True((Utils.DispersePoint(Vector3.zero, dst, CannonballType.Normal) - dst).magnitude <= 100 * App.Backend.GetDispersion(CannonballType.Normal));
         Deliver(new FinishEvent { PlayerId = me, Win = true });

@@ -68,8 +68,11 @@ namespace SailShips
                         Debug.Log("Backend: static data loaded");
                         PlayerData.SetUser(player);
                         Debug.Log($"Backend: player {PlayerData.Player.Id} set");
-                        _api.GetServiceTokens(tokens => BattleToken = tokens.Token, onError);
-                        onReady();
+                        _api.GetServiceTokens(tokens =>
+                        {
+                            BattleToken = tokens.Token;
+                            onReady();
+                        }, onError);
                     }, onError);
             });
         }

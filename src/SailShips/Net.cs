@@ -79,6 +79,7 @@ namespace SailShips
                 App.UI.State = UIRoot.UIState.Battle;
             Battle = new BattleController(App.Backend.BattleToken, world, Dispatcher);
             Battle.Start(PhotonNetwork.player.ID, App.Backend.PlayerData);
+            Battle.Actions.Entered((byte) PhotonNetwork.player.ID, Battle.BattleToken);
             _pingAnalytics.BattleStarted();
             Debug.Log($"Net: battle started, mode {mode}, map {data.Map?.Name}");
         }
