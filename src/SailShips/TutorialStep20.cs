@@ -1,14 +1,9 @@
 namespace SailShips
 {
     /// <summary>
-    /// Last step of the store segment: finishing it sails into the second battle.
+    /// Last step of the store segment: finishing it sails into the second battle, as step 3 does into the first.
     /// </summary>
-    public class TutorialStep20 : TutorialStep
+    public class TutorialStep20 : TutorialStep3
     {
-        public override void Done()
-        {
-            base.Done();
-            App.GoToBattle(BattleMode);
-        }
     }
 }

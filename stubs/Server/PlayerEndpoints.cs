@@ -203,9 +203,8 @@ public static class PlayerEndpoints
                 result[path] = money;
                 break;
             case "premium":
-                var end = (DateTime?)JsonPath.Get(player, "premium/end") ?? DateTime.UtcNow;
-                end = (end > DateTime.UtcNow ? end : DateTime.UtcNow).AddMinutes((int)reward["value"]);
-                player["premium"] = new JObject { ["end"] = end };
+                var end = (DateTime?)JsonPath.Get(player, "premium/end");
+                player["premium"] = new JObject { ["end"] = (end > DateTime.UtcNow ? end.Value : DateTime.UtcNow).AddMinutes((int)reward["value"]) };
                 result["premium"] = player["premium"].DeepClone();
                 break;
             case "and":
