@@ -256,7 +256,7 @@ ships:{'1':{battles:" + battles + ",flag:'red',skin:'plain',flags:['red'],skins:
         }
 
         [Fact]
-        public void HullHitsNeedAShotInFlightAndSameTeamTakesNoDamage()
+        public void HitsNeedAShotInFlightAndSameTeamTakesNoDamage()
         {
             var a = Ship(true, Team.Blue);
             var mate = Ship(false, Team.Blue);
@@ -270,7 +270,21 @@ ships:{'1':{battles:" + battles + ",flag:'red',skin:'plain',flags:['red'],skins:
             actions.Hit(0, 1, PartType.Hull, 100, CannonballType.Normal);
             Assert.Equal(0, a.Statistics.Damage);
             actions.Hit(0, 1, PartType.Sail, 100, CannonballType.Normal);
+            Assert.Equal(0, a.Statistics.Damage);
+            actions.Shoot(0, Broadside.Left, CannonballType.Normal);
+            actions.Hit(0, 1, PartType.Sail, 100, CannonballType.Normal);
+            actions.Hit(0, 1, PartType.Sail, 100, CannonballType.Normal);
             Assert.Equal(50, a.Statistics.Damage);
+        }
+
+        [Fact]
+        public void ShipsMoveNoFasterThanTheirSails()
+        {
+            var actions = World(Ship(true, Team.Blue), Ship(false, Team.Red));
+            var speed = actions.World.GetMaxSpeed(0);
+            Assert.True(actions.World.Map.MovePlayer(0, speed, new Position(6, 8), 1));
+            Assert.False(actions.World.Map.MovePlayer(0, speed, new Position(30, 8), 2));
+            Assert.Equal((6, 8), (actions.World.Map.GetPlayer(0).X, actions.World.Map.GetPlayer(0).Y));
         }
 
         [Fact]
@@ -331,6 +345,11 @@ ships:{'1':{battles:" + battles + ",flag:'red',skin:'plain',flags:['red'],skins:
             Assert.Equal((1, 0), (a.Consumables.Plank, a.Consumables.Sailcloth));
             Assert.True(actions.Consume(0, ConsumeType.SpeedBuff));
             Assert.False(actions.Consume(0, ConsumeType.SpeedBuff));
+
+            var hull = Ship(false, Team.Red).Ship.Hull;
+            hull.TakeDamage(new Warship.Runtime.Entity.Ship.Harm(5000, 400));
+            hull.Restore(300, 5000, 0);
+            Assert.Equal(900, hull.GetHealth(5000));
         }
     }
 }

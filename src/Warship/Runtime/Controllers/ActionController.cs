@@ -75,9 +75,8 @@ namespace Warship.Runtime.Controllers
             if (player == null)
                 return;
 
-            // Only hull hits must match a recorded shot; sail hits skip the shot check and use up
-            // no queued shot.
-            if (part == PartType.Hull && !player.CanHit(ammo, part, World.Now))
+            // Every hit, hull or sail, must match a recorded shot and uses it up.
+            if (!player.CanHit(ammo, part, World.Now))
                 return;
 
             var targetPlayer = World.GetPlayer(targetPlayerId);

@@ -38,7 +38,7 @@ namespace Warship.Runtime.Entity
         {
             var cs = _broadsides[broadside];
             for (var i = 0; i < cs.Length; i++)
-                if (cs[i] < now)
+                if (cs[i] <= now)
                 {
                     cs[i] = now + _reload;
                     return true;

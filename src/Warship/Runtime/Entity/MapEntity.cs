@@ -48,12 +48,12 @@ namespace Warship.Runtime.Entity
         }
 
         /// <summary>
-        /// Throws KeyNotFoundException for an unknown id. The Move result is discarded, so a move
-        /// rejected for speed is not reported to the caller.
+        /// Throws KeyNotFoundException for an unknown id. Returns false for a move rejected for
+        /// speed; maxSpeed is per unit of the given time.
         /// </summary>
-        public void MovePlayer(int playerId, ushort maxSpeed, Position pos)
+        public bool MovePlayer(int playerId, ushort maxSpeed, Position pos, ushort time)
         {
-            _playersPosition[playerId].Move(pos, 0, maxSpeed);
+            return _playersPosition[playerId].Move(pos, time, maxSpeed);
         }
     }
 }

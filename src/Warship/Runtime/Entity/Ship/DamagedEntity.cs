@@ -38,9 +38,9 @@ namespace Warship.Runtime.Entity.Ship
 
         protected int CalcDamage(int now)
         {
-            // The heal window has passed, so the remaining heal is applied in full once and
+            // The heal window has ended, so the remaining heal is applied in full once and
             // cleared.
-            if (now > _endHeal)
+            if (now >= _endHeal)
             {
                 _damage -= _heal;
                 _heal = 0;
