@@ -62,6 +62,7 @@ public class BackendTests : IClassFixture<ServerFixture>, IDisposable
     [Theory]
     [InlineData("captain:anchor", "Captain")]
     [InlineData("captain:sail", null)]
+    [InlineData("gunner:powder:keg", "Gunner")]
     public void SimpleAuth_LogsInUsersOfTheDataFile(string login, string name)
     {
         var auth = new SimpleAuthController(_server.Url, _cache, _http);
@@ -118,6 +119,9 @@ public class BackendTests : IClassFixture<ServerFixture>, IDisposable
 
         var selected = api.PostActionSync(new ActionRequest { Action = "select_ship", Params = new Dictionary<string, object> { { "ship", 0 } } });
         Assert.True(selected.Success);
+        _http.Replace = ("api/player/action", "");
+        Assert.True(api.PostActionSync(new ActionRequest { Action = "select_ship", Params = new Dictionary<string, object> { { "ship", 0 } } }).Success);
+        _http.Replace = default;
 
         TransactionResult gold = null;
         api.PostCommand(new CommandRequest { Command = "free_gold" }, r => gold = r);
@@ -255,6 +259,12 @@ public class BackendTests : IClassFixture<ServerFixture>, IDisposable
         Assert.False(sync.Success);
         Assert.Equal("Not enough money", sync.Message);
         Assert.False(api.PostActionSync(null).Success);
+        foreach (var body in new[] { "", "Bad Gateway" })
+        {
+            _http.Replace = ("api/player/action", body);
+            sync = api.PostActionSync(Spend(1000));
+            Assert.Equal((false, body), (sync.Success, sync.Message));
+        }
         Assert.Equal(3, errors.Count);
 
         var stranger = Api(new SimpleAuthController(_server.Url, _cache, _http));
@@ -297,6 +307,16 @@ public class BackendTests : IClassFixture<ServerFixture>, IDisposable
     }
 
     [Fact]
+    public void LoadAll_ACollectionThatIsNotJsonReachesTheErrorCallback()
+    {
+        _http.Replace = ("api/maps", "<html>");
+        var errors = new List<string>();
+        Api(new SimpleAuthController(_server.Url, _cache, _http)).LoadAll(_cache, c => { }, (n, d) => { }, () => _completions++, errors.Add);
+        Pump(() => errors.Count > 0);
+        Assert.Equal(0, _completions);
+    }
+
+    [Fact]
     public void PlayerData_NullChangesAndUnwritablePathsReject()
     {
         var player = new PlayerData(NewPlayer());
@@ -318,6 +338,8 @@ public class BackendTests : IClassFixture<ServerFixture>, IDisposable
     public void PlayerData_RaisesOneLevelEventPerLevelGained(int from, int to, int events, int level)
     {
         var player = new PlayerData(null, null, Handbook(), null);
+        player.SetUser(NewPlayer());
+        player.Read<int>("experience");
         var json = NewPlayer();
         json["experience"] = from;
         player.SetUser(json);
@@ -443,11 +465,15 @@ public class BackendTests : IClassFixture<ServerFixture>, IDisposable
     {
         private readonly HttpConnection _http = new HttpConnection();
         public List<string> Urls { get; } = new List<string>();
+        /// <summary>Answers to the URL ending in Url arrive with Body instead of what the server sent.</summary>
+        public (string Url, string Body) Replace;
+
+        private bool Replaced(string url) => Replace.Url != null && url.EndsWith(Replace.Url);
 
         public void SendGet(string url, Action<string> onSuccess, Action<string> onError)
         {
             Urls.Add(url);
-            _http.SendGet(url, onSuccess, onError);
+            _http.SendGet(url, Replaced(url) ? body => onSuccess(Replace.Body) : onSuccess, onError);
         }
 
         public void SendGet(string url, string headerKey, string headerValue, Action<string> onSuccess, Action<string> onError)
@@ -471,7 +497,10 @@ public class BackendTests : IClassFixture<ServerFixture>, IDisposable
         public Common.Client.ServerResponse SendPostSync(string url, string body, string headerKey, string headerValue)
         {
             Urls.Add(url);
-            return _http.SendPostSync(url, body, headerKey, headerValue);
+            var response = _http.SendPostSync(url, body, headerKey, headerValue);
+            if (Replaced(url))
+                response.responseText = Replace.Body;
+            return response;
         }
     }
 }

@@ -54,6 +54,8 @@ public class EconomyTests
         Assert.True(counters["reset"].Change(player, -1).Success);
         Assert.Equal(2, player.Read<PeriodCounterValue>("c/reset").Value);
         Assert.Equal(3, counters["timer"].GetValue(player));
+        Assert.True(counters["timer"].Change(player, 0).Success);
+        Assert.InRange(player.Read<TimeCounterValue>("c/timer").Time, DateTime.UtcNow.AddSeconds(-51), DateTime.UtcNow.AddSeconds(-49));
         Assert.True(counters["auto"].Change(player, 20).Success);
         Assert.Equal(10, counters["auto"].GetValue(player));
         Assert.IsType<DefaultCounter>(Json.Deserialize<Counter>("{type:'unknown'}"));
@@ -128,6 +130,8 @@ public class EconomyTests
         Assert.Equal(2, player.Read<int>("money/gold"));
         Assert.Equal(1, player.Read<int>("keys"));
         Assert.IsType<DefaultPrice>(Json.Deserialize<Price>("{type:'free'}"));
+        Assert.True(Json.Deserialize<Price>("{type:'and', prices:[{type:'free'}, {type:'money', kind:'gold', value:2}]}").Pay(player).Success);
+        Assert.Equal(0, player.Read<int>("money/gold"));
     }
 
     [Fact]
@@ -388,9 +392,10 @@ public class EconomyTests
         Assert.True(reward.Award(player).Success);
         Assert.Equal(6, player.Read<int>("money/gold"));
         Assert.IsType<DefaultPrice>(prices.Build(null));
+        Assert.IsType<MoneyPrice>(prices.Build(new Dictionary<string, object> { { "type", "money" }, { "kind", "gold" }, { "value", 1 } }));
         var conditions = new ConditionFactory();
         conditions.Register<Condition>("default");
-        Assert.True(((Condition)conditions.Build(new Dictionary<string, object> { { "type", "x" } })).Check(player));
+        Assert.True(((Condition)conditions.Build(new Dictionary<string, object> { { "type", "default" } })).Check(player));
     }
 
     // Slips
@@ -403,6 +408,18 @@ public class EconomyTests
         var player = Player(BattlePlayer(false, moraleSecondsAhead), data);
 
         Assert.Equal(expected, BattleAwards.GetMoraleMult(player, data.Read<WarshipBattleModeData>("battle_modes/1")));
+    }
+
+    [Fact]
+    public void Morale_SpentBelowItsDefaultRecoversOverTime()
+    {
+        var data = Data("{" + Modes + "}");
+        var player = Player(BattlePlayer(false), data);
+        var morale = data.Read<Common.Models.CommonResources.RecoveryResource>("resources/morale");
+
+        Assert.True(morale.Change(player, -60).Success);
+        Assert.Equal(40, morale.GetValue(player));
+        Assert.Equal(0.5, BattleAwards.GetMoraleMult(player, data.Read<WarshipBattleModeData>("battle_modes/1")));
     }
 
     [Fact]

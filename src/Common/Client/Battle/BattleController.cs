@@ -93,8 +93,8 @@ namespace Common.Client.Battle
         private void OnStart(BattleEvent data)
         {
             var start = (StartEvent)data;
-            // Only non-local spawns are in this dictionary. Each one is rebuilt by makePlayer, but
-            // Index is not copied onto the rebuilt entity.
+            // Only non-local spawns are in this dictionary. Each one is rebuilt by makePlayer, with
+            // its team and spawn index copied over.
             foreach (var pair in _spawnedPlayers)
             {
                 var position = pair.Key;
@@ -103,6 +103,7 @@ namespace Common.Client.Battle
                 // start.Bots.
                 var player = makePlayer(start.Bots, (byte)position, spawnedPlayer);
                 player.Team = pair.Value.Team;
+                player.Index = pair.Value.Index;
                 _world.AddPlayer(position, player, _spawnedPoints[position]);
             }
             Dispatcher.Start(start.LeftTime, start.Bots);

@@ -72,7 +72,7 @@ namespace Common.Client.Controllers
                 Observable.Start(() => {
                     // Parsing runs off the main thread; onLoad is delivered on the main thread.
                     return Json.Deserialize(data) as JContainer;
-                }).ObserveOnMainThread().Subscribe(onLoad);
+                }).ObserveOnMainThread().Subscribe(onLoad, e => CallError(e.Message));
             }, CallError);
         }
 
@@ -151,19 +151,29 @@ namespace Common.Client.Controllers
 
             if (serverResponse.netSuccess)
             {
-                // Only 2xx codes count as success. Other codes still parse the body as a
-                // TransactionResult but mark it failed, and OnError is not raised.
+                // Only 2xx codes count as success; an empty 2xx body gives an empty result. Other
+                // codes parse the body as a TransactionResult, or carry the raw body as its message
+                // when it is not one, mark it failed, and OnError is not raised.
                 if (serverResponse.code >= 200 && serverResponse.code <= 299)
                 {
                     Debug.Log($"PostActionSync SendPost: RECEIVED! received = {serverResponse.responseText}");
-                    var responseTransactionResult = Json.Deserialize<TransactionResult>(serverResponse.responseText);
+                    var responseTransactionResult = Json.Deserialize<TransactionResult>(serverResponse.responseText) ?? new TransactionResult();
                     responseTransactionResult.Success = true;
                     return responseTransactionResult;
                 }   
                 else
                 {
                     Debug.LogWarning($"PostActionSync SendPost: RECEIVED! HTTP error! received = {serverResponse.responseText}");
-                    var responseTransactionResult = Json.Deserialize<TransactionResult>(serverResponse.responseText);
+                    TransactionResult responseTransactionResult;
+                    try
+                    {
+                        responseTransactionResult = Json.Deserialize<TransactionResult>(serverResponse.responseText)
+                            ?? new TransactionResult(false, serverResponse.responseText);
+                    }
+                    catch (JsonException)
+                    {
+                        responseTransactionResult = new TransactionResult(false, serverResponse.responseText);
+                    }
                     responseTransactionResult.Success = false;
                     return responseTransactionResult;
                 }

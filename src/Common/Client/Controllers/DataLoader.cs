@@ -95,10 +95,11 @@ namespace Common.Client.Controllers
 
                 var startDwn = new Action<List<string>>((x) =>
                 {
-                    // The counter is reset per run; completion fires when the downloaded count
-                    // reaches the list size.
+                    // The counter and the ships request are reset per run; completion fires when
+                    // the downloaded count reaches the list size.
                     onStart.Invoke(x.Count());
                     _downloadedCollections = 0;
+                    shipsStartDownload = false;
                     _numCollections = x.Count();
                     // With nothing to download, onEnd fires immediately and the stored versions
                     // are not rewritten.
@@ -168,7 +169,7 @@ namespace Common.Client.Controllers
                     {
                         onEnd.Invoke();
                     }
-                });
+                }, e => _error(e.Message));
             }
             catch (Exception e)
             {
@@ -228,7 +229,7 @@ namespace Common.Client.Controllers
                                 sucessCallback(x.Keys.First(), x.Values.First());
                             });
                         }
-                    });
+                    }, e => failedCallback(e.Message));
                 });
                 var fail = new Action<string>((s) =>
                 {

@@ -17,9 +17,9 @@ namespace Common.Client.Controllers
 
         public override void Login(string loginToken, Action<object> onLogin = null)
         {
-            // A string with no ':' makes login[1] throw. A password containing ':' is cut at its
-            // first ':'.
-            var login = loginToken.Split(':');
+            // A string with no ':' makes login[1] throw. The username ends at the first ':', and
+            // the password keeps any later ':'.
+            var login = loginToken.Split(new[] { ':' }, 2);
             var request = new LoginRequest
             {
                 username = login[0],

@@ -164,10 +164,11 @@ namespace Common.Client.Data
             _player = playerData;
             _playerRoot = null;
             // Level data must be read before GetLevel, or the starting level would be 0 and every
-            // later experience change would look like a level-up.
+            // later experience change would look like a level-up. The cache is cleared first so
+            // that GetLevel reads the new experience.
             _levels = StaticData.Read<LevelsData>("levels");
-            _level = GetLevel();
             _cache.Clear();
+            _level = GetLevel();
             // An empty path tells listeners that all data was reloaded.
             OnUpdate("");
             return true;
@@ -286,12 +287,13 @@ namespace Common.Client.Data
         {
             
             InvalidateCache(path);
-            // Writing null returns early: the deserialized Player is kept, and no OnUpdate,
+            // Writing null returns early: the deserialized Player is reset, but no OnUpdate,
             // experience or stats events are raised.
             if (newValue == null) {
                 var setFieldNull = _player.SetField(path, null);
                 if (!setFieldNull)
                     return new TransactionResult(false, $"Cant Update: Cannot write null to path = {path}");
+                _playerRoot = null;
                 
                 return new TransactionResult(true, new Dictionary<string, object>{{path, null}},"");
             }

@@ -16,9 +16,8 @@ namespace Common.Models.CommonResources
 
 		internal DateTime GetTime(IPlayerData player, double value)
 		{
-			// The value is clamped into the range Default to Maximum before the full time is
-			// computed.
-			value = Math.Min(Maximum, Math.Max(Default, value));
+			// The value is clamped into the range 0 to Maximum before the full time is computed.
+			value = Math.Min(Maximum, Math.Max(0, value));
 			// Each Increment below Default pushes the full time Time seconds later. Increment must
 			// be non-zero.
 			return player.Now + TimeSpan.FromSeconds(Time * (Default - (double)value) / Increment);

@@ -71,8 +71,9 @@ namespace Common.Models.Counter
 			var increments = (int)Math.Floor(delta.TotalSeconds / Period);
 			value.Value += increments * Increment;
 			value.Value = Math.Min(value.Value, Maximum);
-			// The clock restarts at now, so the 50 leftover seconds in that example are lost.
-			value.Time = now;
+			// The clock moves on by the whole periods counted, so the 50 leftover seconds in that
+			// example count towards the next increment.
+			value.Time = value.Time.AddSeconds(increments * Period);
 			return value;
 		}        
 	}

@@ -39,8 +39,8 @@ namespace Common.Models.Factory
             {
                 return Make("default", new Dictionary<string, object> { { "type", "default" } });
             }
-			// Every non-null input is built as "default", whatever its content.
-			string type = "default";
+			// The data names its type under "type", as the default data above does.
+			string type = (string)((IDictionary<string, object>)data)["type"];
 			return Make(type, data);
 		}
 	}

@@ -23,8 +23,7 @@ namespace Common.Models.Price
 
 		public override ITransactionResult Pay(IPlayerData player, params object[] options)
 		{
-			// Returns null, which the + and | merges treat as "no result".
-			return null;
+			return new TransactionResult(true);
 		}
 	}
 }
