@@ -36,6 +36,11 @@ public class UIPopUpPremium : BaseUICloseable
 		// the popup is hidden.
 		Boot.Localization.OnChanged += UpdateLocalization;
 	}
+
+	private void OnDestroy()
+	{
+		Boot.Localization.OnChanged -= UpdateLocalization;
+	}
 	protected override void OnShow()
 	{
 		// Must run before UpdateTxtFunc, which formats with the cached localized strings.

@@ -210,14 +210,32 @@ public class TutorialTests : IDisposable
     }
 
     [Fact]
-    public void DisconnectDropsARevertibleStepOfASegmentThatDoesNotRestart()
+    public void DisconnectRestartsARevertibleStepOfASegmentThatDoesNotReset()
     {
         StartAt(12, UIRoot.UIState.Main);
         PhotonHost.DropConnection(DisconnectCause.Exception);
 
-        Assert.Equal(Steps(12), _started);
-        Assert.False(_window.gameObject.activeSelf);
-        Assert.True(_handler.CanClick(UIEnums.UIShipYard_France, 0));
+        Assert.Equal(Steps(12, 12), _started);
+        Assert.True(_window.gameObject.activeSelf);
+        Assert.Equal(5, _handler.MaxPlayers);
+    }
+
+    [Fact]
+    public void AFingerStillHeldFromTheLastStepDoesNotFinishTheNext()
+    {
+        StartAt(8, UIRoot.UIState.Battle);
+        EngineHost.Touch(new Vector2(10, 10));
+        EngineHost.RunFrames(1);
+        for (var i = 0; i < 3; i++)
+        {
+            EngineHost.Touch(new Vector2(10, 10), TouchPhase.Stationary);
+            EngineHost.RunFrames(1);
+        }
+        Assert.Equal(Steps(8, 9), _started);
+
+        EngineHost.Touch(new Vector2(10, 10));
+        EngineHost.RunFrames(2);
+        Assert.Equal(Steps(8, 9, 10), _started);
     }
 
     [Fact]

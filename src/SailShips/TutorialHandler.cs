@@ -230,6 +230,11 @@ namespace SailShips
                             App.GoToBattle(2);
                         }
                     }
+                    else
+                    {
+                        // Any other segment resumes at the reverted step, as it does at start.
+                        Start(_currentStepIndex);
+                    }
                 }
             }
         }

@@ -55,11 +55,12 @@ namespace SailShips
                 return;
             }
 
-            // A Finished step closes the tutorial but still runs the start logic below.
+            // A Finished step closes the tutorial and shows nothing.
             if (_Data._typeStep == TutorialEnums.Finished)
             {
                 Release();
                 App.TutorialHandler.CloseAllTutorial();
+                return;
             }
 
             if (CanStart() && canStartManually)
@@ -299,7 +300,7 @@ namespace SailShips
             // Skip the frame the step started in, so the click that opened it does not also finish
             // it.
             yield return null; 
-            while (Input.touchCount < 1 && !Input.GetMouseButtonDown(0))
+            while ((Input.touchCount < 1 || Input.GetTouch(0).phase != TouchPhase.Began) && !Input.GetMouseButtonDown(0))
             {
                 yield return null;
             }
@@ -310,7 +311,7 @@ namespace SailShips
         private IEnumerator WaitClickToHide()
         {
             yield return null; 
-            while (Input.touchCount < 1 && !Input.GetMouseButtonDown(0))
+            while ((Input.touchCount < 1 || Input.GetTouch(0).phase != TouchPhase.Began) && !Input.GetMouseButtonDown(0))
             {
                 yield return null;
             }

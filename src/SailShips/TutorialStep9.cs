@@ -22,9 +22,9 @@ namespace SailShips
         private System.Collections.IEnumerator TouchCounter()
         {
             // Skip one frame so the press that started this step is not counted as its finishing
-            // touch.
+            // touch; a touch still held from it is not a new one either.
             yield return null;            
-            while (Input.touchCount < 1 && !Input.GetMouseButtonDown(0))
+            while ((Input.touchCount < 1 || Input.GetTouch(0).phase != TouchPhase.Began) && !Input.GetMouseButtonDown(0))
             {
                 yield return null;
             }

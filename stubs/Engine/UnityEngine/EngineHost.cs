@@ -131,9 +131,9 @@ namespace UnityEngine
             Input.PendingMousePosition = screenPos;
         }
 
-        public static void Touch(Vector2 position)
+        public static void Touch(Vector2 position, TouchPhase phase = TouchPhase.Began)
         {
-            Input.PendingTouches.Add(new UnityEngine.Touch { position = position });
+            Input.PendingTouches.Add(new UnityEngine.Touch { position = position, phase = phase });
         }
 
         private static void RunStarts()

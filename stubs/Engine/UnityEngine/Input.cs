@@ -18,6 +18,11 @@ namespace UnityEngine
 
         public static int touchCount => Touches.Count;
 
+        public static Touch GetTouch(int index)
+        {
+            return Touches[index];
+        }
+
         public static bool GetKeyDown(KeyCode key)
         {
             return Keys.Contains(key);
@@ -60,5 +65,12 @@ namespace UnityEngine
     public struct Touch
     {
         public Vector2 position { get; set; }
+        public TouchPhase phase { get; set; }
+    }
+
+    public enum TouchPhase
+    {
+        Began,
+        Stationary
     }
 }
