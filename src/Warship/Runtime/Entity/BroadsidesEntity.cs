@@ -21,10 +21,10 @@ namespace Warship.Runtime.Entity
             _broadsides[Broadside.Front] = new int[fs.Front.CannonCount];
             _broadsides[Broadside.Back] = new int[fs.Back.CannonCount];
             // Zero marks every cannon ready, given that the clock value is always non-negative.
-            SetTttAll(0);
+            SetTtlAll(0);
         }
 
-        private void SetTttAll(int ttl)
+        private void SetTtlAll(int ttl)
         {
             foreach (var broadside in _broadsides.Values)
                 for (var i = 0; i < broadside.Length; i++)
