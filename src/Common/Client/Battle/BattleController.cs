@@ -97,14 +97,14 @@ namespace Common.Client.Battle
             // its team and spawn index copied over.
             foreach (var pair in _spawnedPlayers)
             {
-                var position = pair.Key;
+                var playerId = pair.Key;
                 var spawnedPlayer = pair.Value;
                 // The dictionary key, an int, is narrowed to byte to match the byte ids in
                 // start.Bots.
-                var player = makePlayer(start.Bots, (byte)position, spawnedPlayer);
+                var player = makePlayer(start.Bots, (byte)playerId, spawnedPlayer);
                 player.Team = pair.Value.Team;
                 player.Index = pair.Value.Index;
-                _world.AddPlayer(position, player, _spawnedPoints[position]);
+                _world.AddPlayer(playerId, player, _spawnedPoints[playerId]);
             }
             Dispatcher.Start(start.LeftTime, start.Bots);
         }
