@@ -75,8 +75,8 @@ namespace Common.Client.Battle
                 // A repeat spawn for the same id replaces the earlier ship and position.
                 if (_spawnedPlayers.ContainsKey(spawn.PlayerId))
                 {
-                    _spawnedPlayers[(int) spawn.PlayerId] = player;
-                    _spawnedPoints[(int) spawn.PlayerId] = spawn.Position;
+                    _spawnedPlayers[spawn.PlayerId] = player;
+                    _spawnedPoints[spawn.PlayerId] = spawn.Position;
                 }
                 else
                 {

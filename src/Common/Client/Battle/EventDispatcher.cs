@@ -118,7 +118,7 @@ namespace Common.Client.Battle
         /// </summary>
         public void Hit(byte playerId, byte targetPlayerId, PartType part, short distance, CannonballType ammo)
         {
-            SendEvent((int)playerId, new HitEvent
+            SendEvent(playerId, new HitEvent
             {
                 PlayerId = playerId,
                 TargetPlayerId = targetPlayerId,

@@ -20,7 +20,7 @@ namespace Common.Models.CommonResources
 			value = Math.Min(Maximum, Math.Max(0, value));
 			// Each Increment below Default pushes the full time Time seconds later. Increment must
 			// be non-zero.
-			return player.Now + TimeSpan.FromSeconds(Time * (Default - (double)value) / Increment);
+			return player.Now + TimeSpan.FromSeconds(Time * (Default - value) / Increment);
 		}
 
 		internal double GetValue(IPlayerData player, DateTime time) {
