@@ -221,8 +221,7 @@ namespace Common.Client.Controllers
             _connection.SendGet(_domain + "api/profile", _auth.HeaderKey, "Bearer " + profileToken,
                 data =>
                 {
-                    var profile = Json.Deserialize<ProfileResponse>(data);
-                    onLoadProfile(profile);
+                    onLoadProfile(Json.Deserialize<ProfileResponse>(data));
                 }, CallError);
         }
         
@@ -231,8 +230,7 @@ namespace Common.Client.Controllers
             _connection.SendGet($"{_domain}api/top/{topKind}", _auth.HeaderKey, _auth.HeaderValue,
                 data =>
                 {
-                    var profile = Json.Deserialize<TopState>(data);
-                    onLoadTop(profile);
+                    onLoadTop(Json.Deserialize<TopState>(data));
                 }, error =>
                 {
                     onError?.Invoke(error);
@@ -247,8 +245,8 @@ namespace Common.Client.Controllers
                 var data = Json.Deserialize(raw) as JObject;
                 // "_id" is removed so that every remaining property parses as a ServerData entry.
                 data.Remove("_id");
-                var serverD = Json.ToObject<Dictionary<string, ServerData>>(data);
-                onGetServers(serverD.Values.ToList());
+                var servers = Json.ToObject<Dictionary<string, ServerData>>(data);
+                onGetServers(servers.Values.ToList());
             }, (error) =>
             {
                 onError?.Invoke(error);
