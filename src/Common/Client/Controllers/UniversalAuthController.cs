@@ -43,7 +43,7 @@ namespace Common.Client.Controllers
         /// The token argument is ignored; only the cache decides between refreshing and
         /// registering.
         /// </summary>
-        public override void Login(string googoleToken, Action<object> onLogin)
+        public override void Login(string loginToken, Action<object> onLogin)
         {
             var refreshToken = _cache.Get(LoginTokenCacheKey);
             // An expired but still cached refresh token is still sent to the server; IsActive is
