@@ -114,7 +114,7 @@ public class TutorialTests : IDisposable
 
         Assert.Equal(Steps(11, 12, 13, 14, 15, 16, 17), _started);
         Assert.Equal(TutorialEnums.step_17, App.TutorialProgress.CurrentStep);
-        Assert.True(App.TutorialProgress.IsStepPasssed(TutorialEnums.step_16));
+        Assert.True(App.TutorialProgress.IsStepPassed(TutorialEnums.step_16));
     }
 
     [Fact]
@@ -158,7 +158,7 @@ public class TutorialTests : IDisposable
         Assert.True(_done);
         Assert.False(_handler.IsActive);
         Assert.Equal(TutorialEnums.Finished, App.TutorialProgress.CurrentStep);
-        Assert.True(App.TutorialProgress.IsStepPasssed(TutorialEnums.step_35));
+        Assert.True(App.TutorialProgress.IsStepPassed(TutorialEnums.step_35));
         Assert.Contains(FBHost.Events, e => e.Name == AppEventName.CompletedTutorial);
     }
 
@@ -256,8 +256,8 @@ public class TutorialTests : IDisposable
 
         var progress = new TutorialProgress();
         Assert.Equal(TutorialEnums.step_21, progress.CurrentStep);
-        Assert.True(progress.IsStepPasssed(TutorialEnums.step_20));
-        Assert.False(progress.IsStepPasssed(TutorialEnums.step_19));
+        Assert.True(progress.IsStepPassed(TutorialEnums.step_20));
+        Assert.False(progress.IsStepPassed(TutorialEnums.step_19));
         Assert.Equal(TutorialEnums.step_21, _handler.GetSegmentStartingStep(TutorialEnums.step_24));
         Assert.Equal(TutorialEnums.step_33, _handler.GetSegmentStartingStep(TutorialEnums.step_33));
     }

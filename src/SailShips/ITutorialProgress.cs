@@ -4,6 +4,6 @@ namespace SailShips
     {
         TutorialEnums CurrentStep { get; set; }
         void SetStepPassed(TutorialEnums step);
-        bool IsStepPasssed(TutorialEnums step);
+        bool IsStepPassed(TutorialEnums step);
     }
 }

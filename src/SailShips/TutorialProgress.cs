@@ -69,7 +69,7 @@ namespace SailShips
 
         public void SetStepPassed(TutorialEnums step)
         {
-            // A step passed twice is stored twice; IsStepPasssed still works because it uses
+            // A step passed twice is stored twice; IsStepPassed still works because it uses
             // Contains.
             _passedSteps.Add((int) step);
             Save();
@@ -89,7 +89,7 @@ namespace SailShips
             _passedSteps.Clear();
         }
 
-        public bool IsStepPasssed(TutorialEnums step)
+        public bool IsStepPassed(TutorialEnums step)
         {
             return _passedSteps.Contains((int) step);
         }
