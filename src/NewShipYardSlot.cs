@@ -132,7 +132,7 @@ public class NewShipYardSlot : MonoBehaviour
             return;
         }
 
-        var l = new UIShipInfo();
+        var shipInfo = new UIShipInfo();
 
         
         // Wood uses the ship id -1. It has no ship info, and its spare-part count text is left
@@ -144,8 +144,8 @@ public class NewShipYardSlot : MonoBehaviour
         }
         else
         {
-            l.SetShipForUI(shipId);
-            shipName.text = l.nameOfShip;
+            shipInfo.SetShipForUI(shipId);
+            shipName.text = shipInfo.nameOfShip;
             shipImage.sprite = App.ViewData.ShipIcon(shipId);
             //шмоток
             sparePartsCount.text = "x" + yard.GetMySparePartReward(shipId);
@@ -256,14 +256,12 @@ public class NewShipYardSlot : MonoBehaviour
                 // The second is subtracted before it is displayed, so the first tick shows one
                 // second less than the server estimate.
                 eTime = eTime.Value.Subtract(TimeSpan.FromSeconds(1));                    
-                var timeLeftInText = string.Format(CultureInfo.InvariantCulture, "{0:D2}:{1:D2}:{2:D2}", eTime.Value.Hours, eTime.Value.Minutes, eTime.Value.Seconds);
-                progressTime.text = timeLeftInText;
+                progressTime.text = string.Format(CultureInfo.InvariantCulture, "{0:D2}:{1:D2}:{2:D2}", eTime.Value.Hours, eTime.Value.Minutes, eTime.Value.Seconds);
 
                 // The percentage is integer division, so it is floored before scaling: 30 min left
                 // of 60 min with a skip price of 50 gives 50 * 0.01 * 50 = 25 gold. The shown
                 // price therefore drops in whole-percent steps.
-                var goldForSkipATime = Convert.ToInt32(eTime.Value.Ticks * 100 / overallTime.Ticks * 0.01 * yard.GetMyPriceForSkip());
-                goldForSkipProgressTime.text = goldForSkipATime.ToString();
+                goldForSkipProgressTime.text = Convert.ToInt32(eTime.Value.Ticks * 100 / overallTime.Ticks * 0.01 * yard.GetMyPriceForSkip()).ToString();
             }
             else
             {
