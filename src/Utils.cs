@@ -26,9 +26,7 @@ public static class Utils
     {
         public int Compare(object x, object y)
         {
-            var left = (RaycastHit) x;
-            float leftDistance = left.distance;
-            return leftDistance.CompareTo(((RaycastHit) y).distance);
+            return ((RaycastHit) x).distance.CompareTo(((RaycastHit) y).distance);
         }
     }
 
@@ -201,8 +199,7 @@ public static class Utils
     public static float SoundDecibelToLinear(float dB)
     {
         // Inverse of SoundLinearToDecibel: -20 dB gives 0.1. No clamping here.
-        float linear = Mathf.Pow(10, dB / 20);
-        return linear;
+        return Mathf.Pow(10, dB / 20);
     }
 
     /// <summary>
