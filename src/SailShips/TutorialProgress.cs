@@ -47,8 +47,7 @@ namespace SailShips
             // back.
             if (dictionary.ContainsKey("current"))
             {
-                var step =  Convert.ToInt32(dictionary["current"]);
-                _currentStep = (TutorialEnums) step;
+                _currentStep = (TutorialEnums) Convert.ToInt32(dictionary["current"]);
             }
 
             if (dictionary.ContainsKey("passed"))
@@ -96,8 +95,7 @@ namespace SailShips
 
         private void Save()
         {
-            var json = ToJson();
-            PlayerPrefs.SetString(KEY_TUTORIAL_PROGRESS, json);
+            PlayerPrefs.SetString(KEY_TUTORIAL_PROGRESS, ToJson());
             PlayerPrefs.Save();
         }
 
