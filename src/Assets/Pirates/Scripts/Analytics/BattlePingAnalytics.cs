@@ -70,8 +70,7 @@ namespace Assets.Pirates.Scripts.Analytics
             for (int i = 0; i < _pingStatistics.Length; i++)
             {
                 PingStatistic pingStat = _pingStatistics[i];
-                int calcValue = _battlePings.Count(a => a >= pingStat.minPing && a < pingStat.maxPing);
-                data.Add(pingStat.paramName, calcValue);
+                data.Add(pingStat.paramName, _battlePings.Count(a => a >= pingStat.minPing && a < pingStat.maxPing));
             }
             
             AnalyticsData.Event(EVENT_NAME, data);
@@ -89,8 +88,7 @@ namespace Assets.Pirates.Scripts.Analytics
             while (true)
             {
                 // The first sample is taken at once, before the first wait.
-                var ping = App.Net.GetPing();
-                _battlePings.Add(ping);
+                _battlePings.Add(App.Net.GetPing());
                 
                 yield return _waitRateTime;
             }

@@ -63,8 +63,7 @@ namespace Assets.Pirates.Scripts.Statistics
 
         private void Save()
         {
-            var accuracyStat = JsonSerializer.ToJsonString(_battlesAccuracyStatistics);
-            _playerAccuracyData.SetStr(accuracyStat);
+            _playerAccuracyData.SetStr(JsonSerializer.ToJsonString(_battlesAccuracyStatistics));
         }
     }
 }
