@@ -91,7 +91,7 @@ public class UIPopUpPremium : BaseUICloseable
 
 	private void UpdateTxtFunc()
 	{
-		var bonusPremium = Common.Client.Extension.RewardHelper.GetBonusForPremium(App.Backend.Modes[1]);
+		var bonusPremium = Common.Client.Extension.RewardHelper.GetBonusForPremium(App.Backend.Modes[(int) BattleModes.Casual]);
 		// Bonus multipliers become whole percents, truncated: 0.5 gives 50, 0.255 gives 25.
 		silverRate = (int)(bonusPremium.Silver * 100);
 		expRate = (int) (bonusPremium.Experience * 100);

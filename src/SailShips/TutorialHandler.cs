@@ -212,7 +212,7 @@ namespace SailShips
                     if (segment._resetIfDisconnect)
                     {
                         Start((int) segment._startStep);
-                        // Both branches reload battle 2; they differ only in which analytics event
+                        // Both branches reload the tutorial battle; they differ only in which analytics event
                         // is sent first.
                         if (StartBattle && connectionFailed)
                         {
@@ -220,14 +220,14 @@ namespace SailShips
                             App.Analytics?.DebugEvent("Tutorial_RESTART_BATTLE__CONNECTION_FAILED", "step",
                                 _currentStep.TypeStep.ToString());
                             App.Analytics?.ForceSend();
-                            App.GoToBattle(2);
+                            App.GoToBattle((int) BattleModes.Tutorial);
                         }
                         else if (StartBattle)
                         {
                             App.Analytics?.DebugEvent("Tutorial_FORCE_RESTART_BATTLE_ON_STEP_REVERT", "step",
                                 _currentStep.TypeStep.ToString());
                             App.Analytics?.ForceSend();
-                            App.GoToBattle(2);
+                            App.GoToBattle((int) BattleModes.Tutorial);
                         }
                     }
                     else
