@@ -29,7 +29,7 @@ namespace SailShips
 		/// The completion callback is ignored; the purchase goes to BuyController and finishes
 		/// there.
 		/// </summary>
-		protected override void Buy(Action onuy)
+		protected override void Buy(Action buyCompleteAction)
 		{
 			App.BuyController.BuyProductForReal(_product);
 		}
