@@ -47,8 +47,7 @@ namespace SailShips
             // back.
             if (dictionary.ContainsKey("current"))
             {
-                var step =  Convert.ToInt32(dictionary["current"]);
-                _currentStep = (TutorialEnums) step;
+                _currentStep = (TutorialEnums) Convert.ToInt32(dictionary["current"]);
             }
 
             if (dictionary.ContainsKey("passed"))
@@ -69,7 +68,7 @@ namespace SailShips
 
         public void SetStepPassed(TutorialEnums step)
         {
-            // A step passed twice is stored twice; IsStepPasssed still works because it uses
+            // A step passed twice is stored twice; IsStepPassed still works because it uses
             // Contains.
             _passedSteps.Add((int) step);
             Save();
@@ -89,15 +88,14 @@ namespace SailShips
             _passedSteps.Clear();
         }
 
-        public bool IsStepPasssed(TutorialEnums step)
+        public bool IsStepPassed(TutorialEnums step)
         {
             return _passedSteps.Contains((int) step);
         }
 
         private void Save()
         {
-            var json = ToJson();
-            PlayerPrefs.SetString(KEY_TUTORIAL_PROGRESS, json);
+            PlayerPrefs.SetString(KEY_TUTORIAL_PROGRESS, ToJson());
             PlayerPrefs.Save();
         }
 
